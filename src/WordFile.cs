@@ -1,0 +1,340 @@
+using System;
+using Microsoft.Office.Interop.Word;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+
+namespace Nikkud
+{
+    class WordFile
+    {
+
+        private ApplicationClass WordApp = null;
+        private Document docs = null;
+        private Range _currRange = null;
+        private string mFullName;
+        private string mName;
+        /// <summary>
+        /// StoryLength counts the mark that ends every Word story. Subtracting one gives the text
+        /// length without that final character.
+        /// </summary>
+        private int mTextLength { get { return docs.ActiveWindow.Selection.StoryLength - 1; } }
+
+        public int TextLength
+        {
+            get { return this.mTextLength; }
+        }
+        public int SelectionStart
+        {
+            get { return docs.ActiveWindow.Selection.Start; }
+        }
+        private int SelectionEnd
+        {
+            get { return docs.ActiveWindow.Selection.End; }
+        }
+        public string FullName
+        {
+            get { return mFullName; }
+            private set { this.mFullName = value; }
+        }
+        public string Name
+        {
+            get { return mName; }
+            private set { this.mName = value; }
+        }
+
+        public bool IsOnTop
+        {
+            get {return true; }
+        }
+
+        public WordFile(string FileName)
+        {
+
+            this.FullName = FileName;
+            Open();
+        }
+
+        private void Open()
+        {
+            this.WordApp = new ApplicationClass();
+            this.docs = new DocumentClass();
+            object filename = this.FullName;
+            object missingVal = System.Reflection.Missing.Value;
+            object readOnly = false;
+            object isVisible = true;
+
+            try
+            {
+                this.docs = this.WordApp.Documents.Open(ref filename, ref missingVal,
+                    ref readOnly, ref missingVal, ref missingVal, ref missingVal,
+                    ref missingVal, ref missingVal, ref missingVal, ref missingVal,
+                    ref missingVal, ref isVisible, ref missingVal, ref missingVal,
+                    ref missingVal, ref missingVal);
+
+                this.WordApp.Visible = true;
+                // The window is maximized only to read the full-screen size. It is then restored
+                // to that height and width less 80, starting 80 in from the left.
+                this.WordApp.ActiveWindow.WindowState = WdWindowState.wdWindowStateMaximize;
+                int w = WordApp.ActiveWindow.Width;
+                int h = WordApp.ActiveWindow.Height;
+                int l = WordApp.ActiveWindow.Left;
+                WordApp.ActiveWindow.WindowState = WdWindowState.wdWindowStateNormal;
+                WordApp.ActiveWindow.Width = w - 80;
+                WordApp.ActiveWindow.Height = h;
+                WordApp.ActiveWindow.Left = 80;
+            }
+            catch (Exception readE)
+            {
+                string message = readE.Message;
+                // The exception is rethrown after the window is closed.
+                if (this.docs.ActiveWindow.Active) Close();
+                throw;
+            }
+        }
+
+        void BringNikkudToFront(object sender, EventArgs e)
+        {
+        }
+
+        public void Save()
+        {
+            try
+            {
+                docs.Save();
+            }
+            catch (COMException) { }
+        }
+
+        public void Close()
+        {
+            object Missing = System.Reflection.Missing.Value;
+            object endSession = WdSaveOptions.wdDoNotSaveChanges;
+            try
+            {
+                // Word quits when this is the only open document; otherwise only the active window
+                // closes. Changes are discarded either way.
+                if (this.WordApp.Documents.Count == 1)
+                    ((_Application)this.docs.Application).Quit(ref endSession, ref Missing, ref Missing);
+                else this.WordApp.ActiveWindow.Close(ref endSession, ref Missing);
+            }
+            catch (COMException) { }
+        }
+
+        public void DotCurrentWord(string pDottedWord)
+        {            
+            this.docs.ActiveWindow.Selection.Text = pDottedWord;
+            // Collapsing to the end keeps the next write from replacing the pointed word.
+            docs.ActiveWindow.Selection.Start = docs.ActiveWindow.Selection.End;
+            
+        }
+
+        public void Focus()
+        {
+            try
+            {
+                docs.ActiveWindow.SetFocus();
+            }
+            catch (COMException) { }
+        }
+
+        public void DeselectAll()
+        {
+            docs.ActiveWindow.Selection.End = docs.ActiveWindow.Selection.Start;
+        }
+
+        public void MultiplyWithHighlight()
+        {
+
+            object WdUnit = WdUnits.wdCharacter;
+            object WdUnit2 = WdUnits.wdWord;
+
+            object moveNum = 1;
+            object moveToRetry = 2;
+            object backupTo = 3;
+            object Missing = System.Reflection.Missing.Value;
+
+            // The sequence turns the selected text into text/text. The copy keeps its original
+            // formatting.
+            Highlight();
+            docs.ActiveWindow.Selection.Copy();
+            // Moving right with a selection collapses it to its end, so the slash is typed after
+            // the selection.
+            docs.ActiveWindow.Selection.MoveRight(ref WdUnit, ref moveNum, ref Missing);
+            docs.ActiveWindow.Selection.TypeText("/");
+           
+            docs.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
+            docs.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveNum, ref Missing);
+                
+            docs.ActiveWindow.Selection.TypeBackspace(); 
+
+            docs.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveToRetry, ref Missing);
+
+        }
+
+        public void Highlight()
+        {
+            this.docs.ActiveWindow.Selection.Range.HighlightColorIndex = WdColorIndex.wdYellow;
+        }
+
+        public char CharInPos(int pPos)
+        {
+           // Word's Characters collection is 1-based, so a 0-based offset pPos is read at index
+           // pPos+1. Only the first char of that character's text is returned.
+           return this.docs.ActiveWindow.Document.Characters[pPos+1].Text[0];
+        }
+
+        public void Select(int pStart, int pEnd)
+        {
+            object showScroll = true;
+            docs.ActiveWindow.Selection.SetRange(pStart, pEnd);
+            docs.ActiveWindow.ScrollIntoView(docs.ActiveWindow.Selection.Range, ref showScroll);
+        }
+
+        public void Cancel()
+        {
+            // Undo(1) reverts one action only.
+            docs.Undo(1);
+        }
+
+        private string NextCharsFootnote(int pLength)
+        {
+            String footnotes = string.Empty;
+            foreach (Footnote fn in docs.ActiveWindow.Selection.Footnotes)
+            {
+                footnotes += "☺ " + fn.Range.Text + '\r';
+                // Each footnote adds "☺ " + its text + '\r'. Collecting stops once the joined text
+                // reaches pLength characters past SelectionStart.
+                if (footnotes.Length - pLength >= this.SelectionStart) break;
+            }
+            // This clamps pLength to what the joined text holds. With a length of 30, a start of
+            // 25 and pLength 10, only 5 characters are taken.
+            if (footnotes.Length < this.SelectionStart + pLength)
+                pLength = footnotes.Length - this.SelectionStart;
+            return footnotes.Substring(this.SelectionStart, pLength);
+        }
+
+        internal string NextChars(int pLength)
+        {
+            String ans = null;
+            int textLength = mTextLength;
+            int start = this.docs.ActiveWindow.Selection.Start;
+            Range neightbourText = null;
+            // When a second pane exists and its selection is active, the text is read from the
+            // footnotes instead of the main story.
+            if (this.docs.ActiveWindow.Panes.Count > 1 && this.docs.ActiveWindow.Panes[2].Selection.Active)
+            {
+                ans = NextCharsFootnote(pLength);
+            }
+            else
+            {
+                if (textLength - start > pLength)
+                {
+                    int addition = pLength;
+                    this._currRange = this.docs.ActiveWindow.Document.Range(start, start + addition);
+                    // A range whose Text comes back null is widened by pLength at a time until
+                    // Word returns text.
+                    while (_currRange.Text == null)
+                    {
+                        addition += pLength;
+                        this._currRange = this.docs.ActiveWindow.Document.Range(start, start + addition);
+                    }
+                }
+                else
+                {
+                    // Near the end of the story the range runs only to textLength-1 instead of
+                    // start+pLength.
+                    this._currRange = this.docs.ActiveWindow.Document.Range(start, textLength - 1);
+                }
+                ans = this._currRange.Text;
+                if (neightbourText != null) ans += neightbourText.Text;
+                // Callers get an empty string rather than null.
+                if (ans == null) ans = string.Empty;
+            }
+
+            return ans;
+        }
+
+
+
+        internal void MultipleWithParentheses()
+        {
+            object WdUnit = WdUnits.wdCharacter;
+            //get number of characters to move...
+            object moveNum = 1;
+            int pStart = SelectionStart;
+            int pEnd = SelectionEnd;
+            int colored = pEnd - pStart;
+            object times = colored;
+            object Missing = System.Reflection.Missing.Value;
+            //copy to clipboard
+            docs.ActiveWindow.Selection.Copy();
+            // Moving left collapses the selection to its start, so "(" goes in front of the text.
+            docs.ActiveWindow.Selection.MoveLeft(ref WdUnit, ref moveNum, ref Missing);
+            docs.ActiveWindow.Selection.TypeText("(");
+            // paste after the characters and then bind the words together 
+            docs.ActiveWindow.Selection.MoveRight(ref WdUnit, ref times, ref Missing);
+           
+            docs.ActiveWindow.Selection.TypeText(") ");
+            docs.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
+
+            // Three characters were inserted: "(", ")" and the space. With the text at 10–14, the
+            // pasted copy lies at 17–21.
+            Select(pStart + colored + 3, pEnd + colored + 3);
+            
+        }
+
+        public bool IsTrackMode()
+        {
+             
+            try
+            {
+                return docs.Application.ActiveDocument.TrackRevisions;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        internal void ColorSelectedWord()
+        {
+            docs.ActiveWindow.Selection.Range.Shading.BackgroundPatternColor = WdColor.wdColorLavender;
+        }
+
+        internal void RemoveColor(int pStart,int pLength)
+        {
+            // wdColorAutomatic clears the lavender shading set by ColorSelectedWord.
+            docs.ActiveWindow.Document.Range(pStart,pStart+pLength).Shading.BackgroundPatternColor= WdColor.wdColorAutomatic;
+        }
+
+        public bool IsNextWordBold(int pLengthBeforeWord)
+        {
+            // _currRange is the range last set by NextChars, so NextChars must run first. The
+            // offset pLengthBeforeWord becomes the 1-based index pLengthBeforeWord+1.
+            Range NextCharInCurrPos = _currRange.Characters[pLengthBeforeWord + 1];
+            // Word reports True as -1. A range of mixed weight returns neither -1 nor 0, so it
+            // counts as not bold.
+            if (NextCharInCurrPos.Bold == -1)
+                return true;
+            else return false;
+        }
+
+        public string NextWordFont(int pLengthBeforeWord)
+        {
+            Range NextCharInCurrPos = _currRange.Characters[pLengthBeforeWord + 1];
+            
+            return NextCharInCurrPos.Font.Name;
+        }
+
+        public void MoveCursor(int CharsToMove)
+        {
+            object WdUnit = WdUnits.wdCharacter;
+
+            object CharsToMoveNum = CharsToMove;
+            object Missing = System.Reflection.Missing.Value;
+
+            this.docs.ActiveWindow.Selection.MoveRight(ref WdUnit, ref CharsToMoveNum, ref Missing);
+        }
+    }
+}
