@@ -31,6 +31,12 @@ namespace Nikkud
         private List<WordsRecord> mAllWords;
         private List<ShoreshRecord> mAllShorashim;
         private List<MishkalRecord> mAllMishkalim;
+        // Not searched here: kept only to be written back on save.
+        private List<NounMishkalRecord> mAllNounMishkalim;
+        private List<NounMishkalShoreshRecord> mAllNounMishkalShoresh;
+        private List<DetailNounRecord> mAllDetailNouns;
+        private List<NormalNounRecord> mAllNormalNouns;
+        private List<MuqqafotRecord> mAllMuqqafot;
         private DateTime mLastUpdated = new DateTime();
         private List<string> ToDoCommands = new List<string>();
         private bool _isSaveRunning = false;
@@ -52,9 +58,30 @@ namespace Nikkud
 
 
 
+        /// <summary>
+        /// Loads every sheet through ExcelFile; a load error is thrown with its own message.
+        /// </summary>
         public DBAccess()
         {
-            LoadDataBaseExcel();
+            bg = new BackgroundWorker();
+            bg.DoWork += bg_DoWork;
+
+            DatabaseStruct dat = new ExcelFile().LoadDataBase();
+            if (dat.ErrorMessage != null)
+                throw dat.ErrorMessage;
+
+            _tanach = dat.Tanach;
+            PesukimIndexes = dat.PesukimIndexes;
+            PesukimNumInCapitals = dat.PesukimNumInCapitals;
+            BooksInTanach = dat.BooksInTanach;
+            mAllShorashim = dat.AllShorashim;
+            mAllMishkalim = dat.AllMishkalim;
+            mAllWords = dat.AllWords;
+            mAllNounMishkalim = dat.AllNounMishkalim;
+            mAllNounMishkalShoresh = dat.AllNounMishkalShoresh;
+            mAllDetailNouns = dat.AllDetailNouns;
+            mAllNormalNouns = dat.AllNormalNouns;
+            mAllMuqqafot = dat.AllMuqqafot;
         }
         static string GetExcelFileName()
         {
@@ -99,7 +126,7 @@ namespace Nikkud
                             // column count. An empty list gives Cells[0, n], which is outside the
                             // sheet.
                             Range end = WrkSheet.Cells[mAllShorashim.Count, 5];
-                            Range range = WrkSheet.get_Range(start, end);
+                            Range range = WrkSheet[start, end];
                             range.Value = values;
                             // The workbook is saved after each sheet, so a failure on a later
                             // sheet keeps the earlier ones written.
@@ -127,7 +154,7 @@ namespace Nikkud
 
                             start = WrkSheet.Cells[1, 1];
                             end = WrkSheet.Cells[mAllMishkalim.Count, 9];
-                            range = WrkSheet.get_Range(start, end);
+                            range = WrkSheet[start, end];
                             range.Value = dataM;
                             MyWorkbook.Save();
 
@@ -150,7 +177,7 @@ namespace Nikkud
 
                             start = WrkSheet.Cells[1, 1];
                             end = WrkSheet.Cells[mAllWords.Count, 4];
-                            range = WrkSheet.get_Range(start, end);
+                            range = WrkSheet[start, end];
                             range.Value = dataW;
                             MyWorkbook.Save();
 
@@ -671,6 +698,8 @@ namespace Nikkud
                         Shoresh.gizra = pGizra;
                         Shoresh.LastUpdated = System.DateTime.Now;
                         Shoresh.Sug = 1;
+                        Shoresh.InvalidBinyans = mAllShorashim[i].InvalidBinyans;
+                        Shoresh.ActiveBinyans = mAllShorashim[i].ActiveBinyans;
                         mAllShorashim[i] = Shoresh;
                         break;
                     }
@@ -893,7 +922,7 @@ namespace Nikkud
                 if (pAsync)
                     bg.RunWorkerAsync();
                 else
-                    SaveOnDiskExcel();
+                    SaveOnDiskFile();
             }
             else
                 throw new Exception("היישום באמצע שמירת הנתונים. נא לחכות מספר שניות.");
@@ -922,7 +951,13 @@ namespace Nikkud
         }
         void bg_DoWork(object sender, DoWorkEventArgs e)
         {
-            SaveOnDiskExcel();
+            SaveOnDiskFile();
+        }
+
+        private void SaveOnDiskFile()
+        {
+            new ExcelFile().SaveOnDisk(mAllWords, mAllShorashim, mAllMishkalim, mAllNounMishkalim, mAllNounMishkalShoresh,
+                mAllDetailNouns, mAllNormalNouns, mAllMuqqafot);
         }
 
 
@@ -936,17 +971,11 @@ namespace Nikkud
             end = mAllShorashim.Count;
             start = 0;
 
-            while (!flag)
+            // The window is start (included) to end (excluded); it ends empty when the root is
+            // not there.
+            while (!flag && start < end)
             {
                 middle = (start + end) / 2;
-                // When the window is narrowed to fewer than 2 entries, the next probe is the last
-                // one, and it is moved one step up while it is still inside the list.
-                if (end - start < 2)
-                {
-                    flag = true;
-                    if (middle < mAllShorashim.Count - 1)
-                        middle++;
-                }
 
                 // FindShoresh relies on mAllShorashim being sorted by root text and then by gizra.
                 // Every insert and load keeps that order.
@@ -954,7 +983,7 @@ namespace Nikkud
                 if (compare > 0)
                     end = middle;
                 else if (compare < 0)
-                    start = middle;
+                    start = middle + 1;
                 else
                 {
                     compare = mAllShorashim[middle].gizra.CompareTo(pGizra);
@@ -1021,14 +1050,9 @@ namespace Nikkud
 
             bool pIsKisur = false;
 
-            while (!flag)
+            while (!flag && start < end)
             {
                 middle = (start + end) / 2;
-                if (end - start < 2)
-                {
-                    flag = true;
-                    middle += 1;
-                }
 
                 // When the typed word is no longer than the entry, only the common prefix is
                 // compared, so one typed prefix matches every longer word that starts with it.
@@ -1045,7 +1069,7 @@ namespace Nikkud
                 if (compare > 0)//if item l+is alphabetical later
                     end = middle;
                 else if (compare < 0)//if item l+is alphabetical earlyer
-                    start = middle;
+                    start = middle + 1;
                 else
                 {
                     flag = true;
@@ -1115,7 +1139,7 @@ namespace Nikkud
             start = 0;
 
             //find first or last practicly
-            while (!flag)
+            while (!flag && start < end)
             {
                 middle = (start + end) / 2;
 
@@ -1125,7 +1149,7 @@ namespace Nikkud
                 if (compare > 0)
                     end = middle;
                 else if (compare < 0)
-                    start = middle;
+                    start = middle + 1;
                 else
                 {
                     flag = true;
@@ -1152,14 +1176,6 @@ namespace Nikkud
                     }
 
                 }
-                // The search ends once the window is narrower than 2, whether or not a match was
-                // found.
-                if (end - start < 2)
-                {
-                    break;
-                }
-
-
             }
             return synonyms;
         }
@@ -1170,11 +1186,11 @@ namespace Nikkud
             List<MishkalRecord> lMishkalim = new List<MishkalRecord>();
             int start, middle, end;
             bool flag = false;
-            // Here start holds the high bound and end the low bound, the reverse of the other
-            // searches. This relies on mAllMishkalim being sorted by undotted length.
+            // Here start holds the high bound and end the low bound (both included), the reverse
+            // of the other searches. This relies on mAllMishkalim being sorted by undotted length.
             end = 0;
-            start = mAllMishkalim.Count;
-            while (!flag)
+            start = mAllMishkalim.Count - 1;
+            while (!flag && end <= start)
             {
 
                 middle = (start + end) / 2;
@@ -1199,11 +1215,6 @@ namespace Nikkud
                     for (; i >= 0 && mAllMishkalim[i].NotDotted.Length == pNum; i--)
                         lMishkalim.Add(mAllMishkalim[i]);
                 }
-                if (Math.Abs(start - end) < 2)
-                {
-                    break;
-                }
-
             }
             return lMishkalim;
         }
@@ -1534,9 +1545,9 @@ namespace Nikkud
 
             MillaLocation pLocatin;
             pLocatin.BookName = sbook;
-            // Chapter and verse are turned into Hebrew numerals from their zero-based values.
-            pLocatin.Capital = Dot.Gimatry(capital);
-            pLocatin.Pasuk = Dot.Gimatry(pasukInBook1);
+            // Chapter and verse are zero-based here and are numbered from one in Hebrew numerals.
+            pLocatin.Capital = Dot.Gimatry(capital + 1);
+            pLocatin.Pasuk = Dot.Gimatry(pasukInBook1 + 1);
 
             return pLocatin;
         }

@@ -78,6 +78,15 @@ namespace Nikkud
             Full, Kisur, Bituy, RasheTevoth
         }
 
+        public enum NounGizra
+        {
+        }
+
+        public enum Language
+        {
+            Hebrew, English
+        }
+
         public enum HafanType
         {
             Yifal, Yifel, Yifol

@@ -166,13 +166,16 @@ namespace Nikkud
                     if (arr != null)
                     {
                         // The old contents are deleted before writing, so a table that has shrunk
-                        // leaves no stale rows behind. With an empty list, arr has zero rows,
-                        // Cells[0, n] is invalid, and the write throws into the catch after the
-                        // sheet has already been cleared.
+                        // leaves no stale rows behind. An empty list leaves the sheet empty
+                        // (Cells[0, n] would be invalid), and the loader reads it as no rows.
                         sheet.UsedRange.Delete();
+                    }
+
+                    if (arr != null && arr.GetLength(0) > 0)
+                    {
                         var startCell = (Microsoft.Office.Interop.Excel.Range)sheet.Cells[1, 1];
                         var endCell = (Microsoft.Office.Interop.Excel.Range)sheet.Cells[arr.GetLength(0), arr.GetLength(1)];
-                        Microsoft.Office.Interop.Excel.Range writeRange = sheet.Range[startCell, endCell];
+                        Microsoft.Office.Interop.Excel.Range writeRange = sheet[startCell, endCell];
                         // The whole table is written in a single assignment rather than cell by
                         // cell, because every interop call crosses processes. The column order
                         // here must match the GetValue columns in LoadDataBase.
@@ -225,9 +228,7 @@ namespace Nikkud
             {
 
                 // Opening the file while a running Excel instance already has it as its first
-                // workbook would conflict, so that instance is closed first. GetActiveObject
-                // throws when no Excel is running, and that lands in the outer catch and gets
-                // reported through ErrorMessage.
+                // workbook would conflict, so that instance is closed first.
                 bool isOpen = IsDatabaseOpen();
                 if (isOpen)
                     KillExcelProcess();
@@ -244,8 +245,14 @@ namespace Nikkud
                     // Value2 of a multi-cell range comes back as a 1-based object[rows, cols],
                     // which is why every loop below runs i from 1 to rows and reads columns 1..n.
                     // A sheet whose used range is a single cell returns a scalar instead, and this
-                    // cast then throws into the outer catch.
+                    // cast then throws into the outer catch. An empty sheet (an empty list saved)
+                    // gives null: no rows.
                     Array myvalues = (System.Array)currentFind.Cells.Value2;
+                    if (myvalues == null)
+                    {
+                        myvalues = new object[0, 0];
+                        rows = 0;
+                    }
 
                     switch (sheet.Name)
                     {
@@ -525,7 +532,16 @@ namespace Nikkud
 
         private bool IsDatabaseOpen()
         {
-            Application excel = (Application)System.Runtime.InteropServices.Marshal.GetActiveObject("Excel.Application");
+            Application excel;
+            try
+            {
+                excel = (Application)System.Runtime.InteropServices.Marshal.GetActiveObject("Excel.Application");
+            }
+            catch (Exception)
+            {
+                // No Excel is running, so nothing holds the file.
+                return false;
+            }
 
             // Only the first open workbook is checked, so the file counts as open only when it is
             // Workbooks[1] of the active instance.

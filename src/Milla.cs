@@ -175,9 +175,9 @@ namespace Nikkud
 
             int compare = 0;
             // Readings with Full attribution come first, then RasheTevoth, then Bituy.
-            if (Shiyuch == שיוך.None && other.Shiyuch != שיוך.Full)
+            if (Shiyuch == שיוך.Full && other.Shiyuch != שיוך.Full)
                 compare = -1;
-            else if (Shiyuch != שיוך.None && other.Shiyuch == שיוך.Full)
+            else if (Shiyuch != שיוך.Full && other.Shiyuch == שיוך.Full)
                 compare = 1;
 
             else if (Shiyuch == שיוך.RasheTevoth && other.Shiyuch != שיוך.RasheTevoth)
@@ -666,6 +666,34 @@ namespace Nikkud
             {
                 int indBlanks = pUnprocessedWord.IndexOf(sc.UnProcessedWord);
                 retVal = pUnprocessedWord.Substring(0, indBlanks) + retVal + pUnprocessedWord.Substring(indBlanks + sc.UnProcessedWord.Length);
+            }
+            return retVal;
+        }
+
+        /// <summary>
+        /// Puts into the shown pointed word the marks " ' [ ] that stand between the letters of the
+        /// unpointed word, in front of the same letter. Example: רַמְבַּם with רמב"ם gives רַמְבַּ"ם.
+        /// </summary>
+        public static string GetWordWithSpecialChars(string pShown, string pNotDotted)
+        {
+            string retVal = pShown;
+            int letters = 0;
+            for (int i = 0; i < pNotDotted.Length; i++)
+            {
+                if (Dot.IsOt(pNotDotted[i]))
+                    letters++;
+                else if ("\"'[]".Contains(pNotDotted[i]) && letters > 0 && pNotDotted.Skip(i + 1).Any(Dot.IsOt))
+                {
+                    // The shown word's letter number "letters" (from 0) is the one the mark stands before.
+                    int index = -1;
+                    for (int j = 0, count = -1; j < retVal.Length && index == -1; j++)
+                        if (Dot.IsOt(retVal[j]) && ++count == letters)
+                            index = j;
+                    if (index == -1)
+                        break;
+                    if (retVal[index - 1] != pNotDotted[i])
+                        retVal = retVal.Insert(index, pNotDotted[i].ToString());
+                }
             }
             return retVal;
         }

@@ -1,5 +1,4 @@
 using System;
-using Tehiliyot;
 using Nikkud;
 
 namespace Nikkud

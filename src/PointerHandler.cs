@@ -37,6 +37,7 @@ namespace Nikkud
             {
                 // Every show creates a new Pointer form. Hiding closes it and drops the reference.
                 _pointer = new Pointer();
+                _pointer.BackColor = _pointerColor;
                 _pointer.Show();
             }
             else

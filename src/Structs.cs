@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Nikkud
 {
@@ -84,5 +85,67 @@ namespace Nikkud
     {
         public string Name;
         public int CapitalsNum;
+    }
+
+    public struct NounMishkalRecord
+    {
+        public int Id;
+        public string NotDotted, Dotted;
+        public Guf Guf, Hattaya;
+        public Gizra Gizra;
+        public int FatherId;
+        public DateTime LastUpdated;
+    }
+
+    public struct NounMishkalShoreshRecord
+    {
+        public int MishkalId, ShoreshId;
+        public DateTime LastUpdated;
+    }
+
+    public struct DetailNounRecord
+    {
+        public int Id;
+        public string Dotted;
+        public Guf Guf, Hattaya;
+        public NounGizra Gizra;
+        public int FamilyId;
+        public DateTime LastUpdated;
+    }
+
+    public struct NormalNounRecord
+    {
+        public int Id;
+        public string Dotted;
+        public Guf Guf;
+        public NounGizra Gizra;
+        public bool Milel;
+        public DateTime LastUpdated;
+    }
+
+    public struct MuqqafotRecord
+    {
+        public string First, Second, SecondNotDotted;
+        public DateTime LastUpdated;
+    }
+
+    /// <summary>
+    /// Everything ExcelFile.LoadDataBase reads from the workbook; ErrorMessage is null after a
+    /// load that read every sheet.
+    /// </summary>
+    internal struct DatabaseStruct
+    {
+        public List<TanachMilla> Tanach;
+        public List<int> PesukimIndexes, PesukimNumInCapitals;
+        public List<TanachBook> BooksInTanach;
+        public List<ShoreshRecord> AllShorashim;
+        public List<MishkalRecord> AllMishkalim;
+        public List<WordsRecord> AllWords;
+        public List<NounMishkalRecord> AllNounMishkalim;
+        public List<NounMishkalShoreshRecord> AllNounMishkalShoresh;
+        public List<DetailNounRecord> AllDetailNouns;
+        public List<NormalNounRecord> AllNormalNouns;
+        public List<MuqqafotRecord> AllMuqqafot;
+        public Exception ErrorMessage;
     }
 }

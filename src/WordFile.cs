@@ -242,9 +242,9 @@ namespace Nikkud
                 }
                 else
                 {
-                    // Near the end of the story the range runs only to textLength-1 instead of
+                    // Near the end of the story the range runs to the end of the text instead of
                     // start+pLength.
-                    this._currRange = this.docs.ActiveWindow.Document.Range(start, textLength - 1);
+                    this._currRange = this.docs.ActiveWindow.Document.Range(start, textLength);
                 }
                 ans = this._currRange.Text;
                 if (neightbourText != null) ans += neightbourText.Text;

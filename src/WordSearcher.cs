@@ -72,8 +72,8 @@ namespace Nikkud {
 						FilteredWords.Add(Tmp);
 					}
 				}
-				// The loop bound is FilteredWords.Count while the body indexes FoundedWords, so
-				// the first FilteredWords.Count entries of FoundedWords are the ones processed.
+				// Only the words that passed the filter get the prefix.
+				FoundedWords = FilteredWords;
 				for (i = 0; i < FilteredWords.Count; i++) {
 					bool IsShurukOrHolam, IsShuruk_Milel;
 					// Future tense forces the shuruk form with stress on the second-to-last
@@ -130,7 +130,7 @@ namespace Nikkud {
 			if (pFullKetivOnly) {
 				for (i = WordsInList.Count - 1; i >= 0; i--)
 					if (WordsInList[i].Dotted.WithoutDots().Length != WordsInList[i].NotDotted.Length &&
-						(WordsInList[i].Shiyuch == שיוך.Noshe || (WordsInList[i].Shiyuch == שיוך.Kisur && !WordsInList[i].Dotted.WithoutDots().StartsWith(WordsInList[i].NotDotted))))
+						(WordsInList[i].Shiyuch == שיוך.Bituy || (WordsInList[i].Shiyuch == שיוך.Kisur && !WordsInList[i].Dotted.WithoutDots().StartsWith(WordsInList[i].NotDotted))))
 						WordsInList.RemoveAt(i);
 			}
 			for (i = 0; i < WordsInList.Count; i++) {

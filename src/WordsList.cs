@@ -620,18 +620,18 @@ namespace Nikkud
             string wholeWord = _simpleWords[pSelectedWordIndex];
             // The undotted word ends in a geresh but the shown string does not. Append the geresh
             // only for Full words.
-            if (pNotDottedWord.Last() == '\'' && wholeWord.Last() != '\'' && Items[pSelectedWordIndex].Shiyuch == Inerfaces.שיוך.Full)
+            if (pNotDottedWord.Last() == '\'' && wholeWord.Last() != '\'' && Items[pSelectedWordIndex].Shiyuch == שיוך.Full)
             {               
                 wholeWord += "'";               
             }
-            else if (".,:?!".Contains(pNotDottedWord.Last()) && pNotDottedWord[pNotDottedWord.Length-2] == '\'' && wholeWord[wholeWord.Length-2] != '\'' && Items[pSelectedWordIndex].Shiyuch == Inerfaces.שיוך.Full) 
+            else if (".,:?!".Contains(pNotDottedWord.Last()) && pNotDottedWord[pNotDottedWord.Length-2] == '\'' && wholeWord[wholeWord.Length-2] != '\'' && Items[pSelectedWordIndex].Shiyuch == שיוך.Full) 
             {                
                 // The undotted word has a geresh just before its final end mark. Insert the geresh
                 // before the shown end mark.
                 wholeWord = wholeWord.Insert(wholeWord.Length-1, "'");
             }
             // RasheTevoth and Bituy words are returned as they are, without the Milla conversion.
-            if (_words[pSelectedWordIndex].Shiyuch != Inerfaces.שיוך.RasheTevoth && !(_words[pSelectedWordIndex].Shiyuch == Inerfaces.שיוך.Bituy))
+            if (_words[pSelectedWordIndex].Shiyuch != שיוך.RasheTevoth && !(_words[pSelectedWordIndex].Shiyuch == שיוך.Bituy))
             {
                 wholeWord = Milla.GetWordWithSpecialChars(wholeWord, pNotDottedWord);
             }           

@@ -55,6 +55,15 @@ namespace Microsoft.Office.Interop.Excel
     void Close();
 
     /// <summary>
+    /// Count is the number of workbooks open in this application instance.
+    /// </summary>
+    int Count
+    {
+      [System.Runtime.InteropServices.DispId(118)]
+      get;
+    }
+
+    /// <summary>
     /// Index accepts a position or a workbook name as a COM variant; Excel collection positions
     /// start at 1.
     /// </summary>
@@ -92,7 +101,7 @@ namespace Microsoft.Office.Interop.Excel
   }
 
   /// <summary>
-  /// Declares the three workbook members used: Close, Save and Sheets.
+  /// Declares the four workbook members used: Close, Save, Name and Sheets.
   /// </summary>
   [System.Runtime.InteropServices.ComImport]
   [System.Runtime.InteropServices.Guid("000208DA-0000-0000-C000-000000000046")]
@@ -112,6 +121,16 @@ namespace Microsoft.Office.Interop.Excel
     [System.Runtime.InteropServices.LCIDConversion(0)]
     [System.Runtime.InteropServices.DispId(283)]
     void Save();
+
+    /// <summary>
+    /// Name is the workbook's file name without its folder.
+    /// </summary>
+    string Name
+    {
+      [System.Runtime.InteropServices.DispId(110)]
+      [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+      get;
+    }
 
     /// <summary>
     /// Sheets returns the workbook's sheet collection, which is also indexed from 1.
