@@ -205,7 +205,10 @@ namespace Nikkud
             }
             else
             {
+                // From the start of the word the cursor stands in.
                 mWordStart = box.SelectionStart;
+                while (mWordStart > 0 && mWordStart < box.TextLength && Dot.IsPartOfMillaNew(box.Text[mWordStart]) && Dot.IsPartOfMillaNew(box.Text[mWordStart - 1]))
+                    mWordStart--;
                 chars = box.Text.Substring(mWordStart);
             }
 
@@ -255,6 +258,7 @@ namespace Nikkud
             string word = MillaSorter.Golem;
             // The database holds letters only: points and the marks between letters are left out.
             string letters = new string(word.Where(Dot.IsOt).ToArray());
+            optionsList.Items.Clear();
             mOptions = new WordsList(mSearcher.FindWordOptions(letters, word.EndsWith("'"), onePrefixItem.Checked, MaxResults, fullSpellingItem.Checked, MillaSorter.PrevMilla));
             ShowOptions(mOptions.GetListForView());
             if (mOptions.Items.Count == 0)
@@ -621,14 +625,14 @@ namespace Nikkud
             // box
             // 
             box.Dock = DockStyle.Fill;
-            box.Font = new Font("Arial", 16F);
+            box.Font = new Font(Font.FontFamily, 16F);
             box.HideSelection = false;
             box.Name = "box";
             // 
             // wordBox
             // 
             wordBox.Dock = DockStyle.Top;
-            wordBox.Font = new Font("Arial", 14F);
+            wordBox.Font = new Font(Font.FontFamily, 14F);
             wordBox.Name = "wordBox";
             // 
             // addPanel
@@ -648,7 +652,7 @@ namespace Nikkud
             // optionsList
             // 
             optionsList.Dock = DockStyle.Fill;
-            optionsList.Font = new Font("Arial", 16F);
+            optionsList.Font = new Font(Font.FontFamily, 16F);
             optionsList.Name = "optionsList";
             optionsList.DoubleClick += (sender, e) => Run(Choose);
             optionsList.KeyDown += new KeyEventHandler(OptionsList_KeyDown);
@@ -656,7 +660,7 @@ namespace Nikkud
             // tanachList
             // 
             tanachList.Dock = DockStyle.Bottom;
-            tanachList.Font = new Font("Arial", 12F);
+            tanachList.Font = new Font(Font.FontFamily, 12F);
             tanachList.Height = 120;
             tanachList.HorizontalScrollbar = true;
             tanachList.Name = "tanachList";

@@ -167,6 +167,8 @@ namespace Nikkud.Tests
             File.WriteAllText("text.txt", "ובית הספר, פקד");
             Open("text.txt");
             Assert.Equal("Nikkud - text.txt", mForm.Text);
+            // From the middle of a word its whole is pointed.
+            Find<RichTextBox>("box").Select(2, 0);
             Click("nextItem");
             Assert.Equal(N("וּבַיִת"), Options()[0]);
             Click("chooseItem");
