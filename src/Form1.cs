@@ -343,7 +343,11 @@ namespace Nikkud
                 mFile.SelectText(done.Item1, done.Item1);
             }
             else if (mFile.TypeOfFile == FileType.InDesign)
+            {
+                // The undo puts the cursor back on that word, however many words were passed since.
                 mFile.Cancel();
+                mFile.InitCursorPosition();
+            }
             else
             {
                 box.Select(done.Item1, done.Item2);

@@ -266,6 +266,31 @@ namespace Nikkud.Tests
         }
 
         [Fact]
+        public void PointsAnInDesignStoryAndTakesAWordBack()
+        {
+            File.WriteAllText("story.txt", "הבית והעיר — פקד");
+            Environment.SetEnvironmentVariable("INDESIGN_DOCUMENT", Path.GetFullPath("story.txt"));
+            try
+            {
+                Click("connectItem");
+                Click("nextItem");
+                Click("chooseItem");
+                Click("chooseItem");
+                Assert.Equal(new[] { N("פִּקֵּד"), N("פָּקַד") }, Options());
+                Click("backItem");
+                Assert.Equal(new[] { N("וְהָעִיר") }, Options());
+                Click("chooseItem");
+                Click("chooseItem");
+                Click("saveItem");
+                Assert.Equal(N("הַבַּיִת וְהָעִיר — פִּקֵּד"), N(File.ReadAllText("story.txt")));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("INDESIGN_DOCUMENT", null);
+            }
+        }
+
+        [Fact]
         public void SpeaksEnglishAndGoesOnWithoutInDesign()
         {
             Click("englishItem");
