@@ -111,6 +111,15 @@ namespace Nikkud.Tests
         }
 
         [Fact]
+        public void ALoadErrorIsShownWithItsText()
+        {
+            File.Delete("NikkudDataBase.dgl");
+            new Form1().Dispose();
+            Assert.StartsWith("שגיאה בטעינת מסד הנתונים:\n", mShown.Last());
+            Assert.Contains("NikkudDataBase.dgl", mShown.Last());
+        }
+
+        [Fact]
         public void NewUserIsAskedForTheTrialAndLeavesWithout()
         {
             File.Delete("C:/Windows/System32/nhfl.hfl");
