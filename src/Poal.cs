@@ -26,23 +26,9 @@ namespace Nikkud
         /// </summary>
         public Poal(Gizra pGizra, string pShoresh, int pMishkalNo, string pNotDotted, string pDotted, Zeman pZeman,
             Binyan pBinyan, Guf pGuf, Guf pMussa, DateTime pLastUpdated, DateTime pLastUpdatedSecond)
+            : this(pGizra, pShoresh, pMishkalNo, pNotDotted, pDotted, pNotDotted, pDotted, pZeman, pBinyan, pGuf, pMussa,
+                  false, false, pLastUpdated, pLastUpdatedSecond, null)
         {
-            Gizra = pGizra;
-            Shoresh = pShoresh;
-            MishkalNo = pMishkalNo;
-            NotDotted = pNotDotted;
-            Dotted = pDotted;
-            OriginalNotDotted = pNotDotted;
-            OriginalDotted = pDotted;
-            Tehiliyot = "";
-            DottedTehiliyot = "";
-            Zeman = pZeman;
-            Binyan = pBinyan;
-            Guf = pGuf;
-            Mussa = pMussa;
-            LastUpdated = pLastUpdated;
-            LastUpdatedSecond = pLastUpdatedSecond;
-            Shiyuch = שיוך.Full;
         }
 
         /// <summary>
