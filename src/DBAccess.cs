@@ -824,10 +824,10 @@ namespace Nikkud
 
                 bool inserted = false;
                 // The new word goes before the first entry that sorts after it, which keeps the
-                // undotted order the binary searches need.
+                // order of NounComparer (undotted, then dotted) that the binary searches need.
                 for (int i=0; i < mAllWords.Count; i++)
                 {
-                    if(mAllWords[i].Word.CompareTo(pWord)>0)
+                    if(mAllWords[i].Word.CompareTo(pWord)>0 || (mAllWords[i].Word == pWord && mAllWords[i].DottedWord.CompareTo(pWordDotted) > 0))
                     {
                         mAllWords.Insert(i, R);
                         inserted = true;
@@ -870,7 +870,9 @@ namespace Nikkud
             }
             else
             {
-                UpdateDate(pShoresh, pGizra);
+                // The root found may be stored under another gizra (a Shalem request accepts it),
+                // so its own gizra is refreshed.
+                UpdateDate(Shoresh.Shoresh, Shoresh.gizra);
             }
 
         }

@@ -91,5 +91,20 @@ namespace Nikkud.Tests
             Assert.Equal("גַז", db.FindMishkalim("גז").Single().Dotted);
             Assert.Equal("כְתַבְתִּיהָ", db.FindMishkalim("כתבתיה").Single().Dotted);
         }
+
+        [Fact]
+        public void SavingAStoredWordOrRootAgainAddsNoSecondEntry()
+        {
+            TestEnvironment.Start();
+            var db = new DBAccess();
+            // A reading that sorts before the file's readings of the word.
+            db.Save("ספר", "סְפָר");
+            db.Save("ספר", "סְפָר");
+            Assert.Equal(3, db.FindSynonyms("ספר", 10).Count);
+            // A Shalem request takes the root stored under another gizra.
+            db.Save("ישב", Gizra.Hafis);
+            db.Save("ישב", Gizra.Shalem);
+            Assert.Equal(Gizra.Hafis, db.FindShoresh("ישב", Gizra.Shalem).gizra);
+        }
     }
 }
