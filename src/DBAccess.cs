@@ -919,12 +919,12 @@ namespace Nikkud
             // rather than queueing.
             if (!bg.IsBusy)
             {
-                // pAsync runs the save on the BackgroundWorker thread, while the lists can still
-                // be edited on the caller's thread.
+                // pAsync runs the save on the BackgroundWorker thread on copies of the lists taken
+                // here, while the lists can still be edited on the caller's thread.
                 if (pAsync)
-                    bg.RunWorkerAsync();
+                    bg.RunWorkerAsync(new DatabaseStruct { AllWords = mAllWords.ToList(), AllShorashim = mAllShorashim.ToList(), AllMishkalim = mAllMishkalim.ToList() });
                 else
-                    SaveOnDiskFile();
+                    SaveOnDiskFile(mAllWords, mAllShorashim, mAllMishkalim);
             }
             else
                 throw new Exception("היישום באמצע שמירת הנתונים. נא לחכות מספר שניות.");
@@ -953,12 +953,14 @@ namespace Nikkud
         }
         void bg_DoWork(object sender, DoWorkEventArgs e)
         {
-            SaveOnDiskFile();
+            DatabaseStruct lists = (DatabaseStruct)e.Argument;
+            SaveOnDiskFile(lists.AllWords, lists.AllShorashim, lists.AllMishkalim);
         }
 
-        private void SaveOnDiskFile()
+        // The other lists are only read after the load, so the worker may write them as they are.
+        private void SaveOnDiskFile(List<WordsRecord> pAllWords, List<ShoreshRecord> pAllShorashim, List<MishkalRecord> pAllMishkalim)
         {
-            new ExcelFile().SaveOnDisk(mAllWords, mAllShorashim, mAllMishkalim, mAllNounMishkalim, mAllNounMishkalShoresh,
+            new ExcelFile().SaveOnDisk(pAllWords, pAllShorashim, pAllMishkalim, mAllNounMishkalim, mAllNounMishkalShoresh,
                 mAllDetailNouns, mAllNormalNouns, mAllMuqqafot);
         }
 

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Xunit;
 
@@ -105,6 +107,19 @@ namespace Nikkud.Tests
             db.Save("ישב", Gizra.Hafis);
             db.Save("ישב", Gizra.Shalem);
             Assert.Equal(Gizra.Hafis, db.FindShoresh("ישב", Gizra.Shalem).gizra);
+        }
+
+        [Fact]
+        public void AnAsynchronousSaveWritesTheWordsAsTheyWereWhenItWasAsked()
+        {
+            TestEnvironment.Start();
+            var db = new DBAccess();
+            db.SaveOnDisk(true);
+            db.Save("ספרן", "סַפְרָן");
+            var worker = (BackgroundWorker)typeof(DBAccess).GetField("bg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(db);
+            for (int i = 0; i < 500 && worker.IsBusy; i++)
+                System.Threading.Thread.Sleep(10);
+            Assert.Empty(new DBAccess().FindSynonyms("ספרן", 5));
         }
     }
 }
