@@ -118,13 +118,14 @@ namespace Nikkud
                             }
 
                             // The used range is deleted before writing, so rows removed in memory
-                            // do not remain on the sheet.
+                            // do not remain on the sheet. An empty list leaves the sheet empty
+                            // (Cells[0, n] would be outside the sheet).
                             WrkSheet.UsedRange.Delete(System.Reflection.Missing.Value);
+                            if (mAllShorashim.Count == 0) { MyWorkbook.Save(); break; }
 
                             Range start = WrkSheet.Cells[1, 1];
                             // The target range is sized to the list exactly: Count rows by the
-                            // column count. An empty list gives Cells[0, n], which is outside the
-                            // sheet.
+                            // column count.
                             Range end = WrkSheet.Cells[mAllShorashim.Count, 5];
                             Range range = WrkSheet[start, end];
                             range.Value = values;
@@ -151,6 +152,7 @@ namespace Nikkud
                             }
 
                             WrkSheet.UsedRange.Delete(System.Reflection.Missing.Value);
+                            if (mAllMishkalim.Count == 0) { MyWorkbook.Save(); break; }
 
                             start = WrkSheet.Cells[1, 1];
                             end = WrkSheet.Cells[mAllMishkalim.Count, 9];
@@ -174,6 +176,7 @@ namespace Nikkud
                             }
 
                             WrkSheet.UsedRange.Delete(System.Reflection.Missing.Value);
+                            if (mAllWords.Count == 0) { MyWorkbook.Save(); break; }
 
                             start = WrkSheet.Cells[1, 1];
                             end = WrkSheet.Cells[mAllWords.Count, 4];
@@ -198,6 +201,8 @@ namespace Nikkud
 
 
                 Workbooks wbs = excelApp.Workbooks;
+                // The data workbook is released before its reference is given to the added one.
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(MyWorkbook);
                 MyWorkbook = wbs.Add(1);
                 // This closes the added blank workbook with save enabled. MyWorkbook no longer
                 // refers to the data workbook at this point.
@@ -211,6 +216,7 @@ namespace Nikkud
             catch (Exception e1)
             {
                 Workbooks wbs = excelApp.Workbooks;
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(MyWorkbook);
                 MyWorkbook = wbs.Add(1);
                 MyWorkbook.Close(true, begining, begining);
                 excelApp.Quit();
@@ -218,6 +224,8 @@ namespace Nikkud
                 System.Runtime.InteropServices.Marshal.FinalReleaseComObject(MyWorkbook);
                 System.Runtime.InteropServices.Marshal.FinalReleaseComObject(wbs);
                 System.Runtime.InteropServices.Marshal.FinalReleaseComObject(excelApp);
+                // Excel is closed; the error goes on to the caller, as a load error does.
+                throw;
             }
         }
 
@@ -286,7 +294,7 @@ namespace Nikkud
                         case "Shorashim":
 
                             // A sheet cell that is empty makes ToString or Convert fail. The catch
-                            // below then closes Excel, and that list stays unset.
+                            // below then closes Excel and throws the error on.
                             mAllShorashim = new List<ShoreshRecord>();
                             for (int i = 1; i <= countRows; i++)
                             {
@@ -347,8 +355,10 @@ namespace Nikkud
                     System.Runtime.InteropServices.Marshal.FinalReleaseComObject(WrkSheet);
 
                 }
-                // A throwaway workbook is added and closed before Quit.
+                // A throwaway workbook is added and closed before Quit; the data workbook is
+                // released before its reference is given to it.
                 Workbooks wbs = excelApp.Workbooks;
+                System.Runtime.InteropServices.Marshal.FinalReleaseComObject(MyWorkbook);
                 MyWorkbook = wbs.Add(1);
                 MyWorkbook.Close(false, begining, begining);
                 excelApp.Quit();
@@ -367,6 +377,8 @@ namespace Nikkud
 
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(MyWorkbook);
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(excelApp);
+                // The error goes on to the caller, so no list is left unset unnoticed.
+                throw;
             }
         }
 
