@@ -1479,10 +1479,10 @@ namespace Nikkud
                         TPasuk.Words.Add(Tanach[i]);
 
                     // Later search words must match consecutive verse words. Running past the end
-                    // of the text keeps the match without checking the remaining words.
-                    for (int j = 1; j < pWords.Count && Tanach.Count > i + j; j++)
+                    // of the text ends the match as not found.
+                    for (int j = 1; j < pWords.Count; j++)
                     {
-                        if (Tanach[i + j].IsFitToWord(pWords[j]))
+                        if (Tanach.Count > i + j && Tanach[i + j].IsFitToWord(pWords[j]))
                         {
                             if (Milla.IsShemHashem(Tanach[i+j].NotDotted,pWords[j]))
                                 TPasuk.Words.Add(new TanachMilla(pWords[j]));
@@ -1575,7 +1575,8 @@ namespace Nikkud
             end = mAllWords.Count;
             start = 0;
 
-            while (!flag)
+            // An empty list holds no pair.
+            while (!flag && start < end)
             {
                 middle = (start + end) / 2;
                 int compare = mAllWords[middle].Word.CompareTo(pWord);
