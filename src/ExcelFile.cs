@@ -37,11 +37,12 @@ namespace Nikkud
             var dateFormatter = new DateFormatter();
             object misValue = System.Reflection.Missing.Value;
             Application excel = new Application();
-            Workbook newWorkbook = excel.Workbooks.Open(fileName, misValue, misValue, misValue, "WORKBOOK_PASSWORD", Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
+            Workbook newWorkbook = null;
 
 
             try
             {
+                newWorkbook = excel.Workbooks.Open(fileName, misValue, misValue, misValue, "WORKBOOK_PASSWORD", Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
                 object[,] arr = null;
 
 
@@ -209,6 +210,10 @@ namespace Nikkud
                 excel.Quit();
                 GC.Collect();
                 Marshal.FinalReleaseComObject(workbooks);
+                Marshal.FinalReleaseComObject(newWorkbook);
+                Marshal.FinalReleaseComObject(excel);
+                // The file was not saved: the caller is told, as a load error is.
+                throw;
             }
 
             Marshal.FinalReleaseComObject(newWorkbook);

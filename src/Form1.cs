@@ -512,7 +512,8 @@ namespace Nikkud
             }
             catch (Exception ex)
             {
-                // A save still running in the background: the window stays open to try again.
+                // A save still running in the background, or one that failed: the window stays open
+                // to try again.
                 Messager.Show(11, ex.Message);
                 e.Cancel = true;
             }

@@ -71,6 +71,16 @@ namespace Nikkud.Tests
         }
 
         [Fact]
+        public void ASaveErrorReachesTheCaller()
+        {
+            TestEnvironment.Start();
+            var searcher = new WordSearcher();
+            // Another program holds the file open for reading, so it cannot be written.
+            using (File.OpenRead("NikkudDataBase.dgl"))
+                Assert.ThrowsAny<Exception>(() => searcher.SaveOnDisk(false));
+        }
+
+        [Fact]
         public void FirstAndLastEntriesOfEachSortedListAreFound()
         {
             TestEnvironment.Start();
