@@ -121,5 +121,20 @@ namespace Nikkud.Tests
             Assert.Contains(">1<", sefer);
             Assert.Contains(">0,4<", sefer);
         }
+
+        [Fact]
+        public void LinkTableSavesTheRowsThatHaveBothPatternAndRoot()
+        {
+            TestEnvironment.Start();
+            DatabaseStruct dat = new ExcelFile().LoadDataBase();
+            var table = new DbForms.MishkalShoreshLinkTable(dat.AllShorashim, dat.AllNounMishkalim, dat.AllNounMishkalShoresh);
+            EditTable<DbForms.MishkalShoreshLinkTable>(g =>
+            {
+                g.Rows.Add(((DataGridViewComboBoxColumn)g.Columns["Mishkal"]).Items[0], "למד-3", null);
+                g.Rows.Add(null, "כתב-5", null);
+            }, "SaveShorashim");
+            table.ShowDialog();
+            Assert.Equal(new[] { "1-1", "1-3" }, table._allMishkalShoreshLinks.Select(l => l.MishkalId + "-" + l.ShoreshId));
+        }
     }
 }

@@ -32,8 +32,8 @@ namespace Nikkud.DbForms
         }
 
         /// <summary>
-        /// Builds a new list from every committed row. This replaces the existing links rather than
-        /// merging with them.
+        /// Builds a new list from every committed row that has both a mishkal and a shoresh. This
+        /// replaces the existing links rather than merging with them.
         /// </summary>
         private void SaveShorashim_Click(object sender, EventArgs e)
         {
@@ -45,7 +45,7 @@ namespace Nikkud.DbForms
 
            foreach (DataGridViewRow r in dataGridView1.Rows)
            {
-               if (!r.IsNewRow)
+               if (!r.IsNewRow && r.Cells[0].Value != null && r.Cells[1].Value != null)
                {
                    NounMishkalShoreshRecord v;
                    v = new NounMishkalShoreshRecord();
