@@ -233,7 +233,7 @@ namespace Nikkud
             {
 
                 // Opening the file while a running Excel instance already has it as its first
-                // workbook would conflict, so that instance is closed first.
+                // workbook would conflict, so it is closed there first.
                 bool isOpen = IsDatabaseOpen();
                 if (isOpen)
                     KillExcelProcess();
@@ -392,9 +392,8 @@ namespace Nikkud
                             dat.AllNounMishkalShoresh = new List<NounMishkalShoreshRecord>();
 
                             // The first pass expects column 3 to hold a number that parses as a
-                            // long. If any row fails, whatever the first pass already added stays
-                            // in the list, and the second pass appends every row again with
-                            // DateTime.MinValue, so partially read rows end up duplicated.
+                            // long. If any row fails, the rows the first pass already added are
+                            // dropped, and the second pass reads every row with DateTime.MinValue.
                             try
                             {
                                 for (int i = 1; i <= rows; i++)
@@ -408,6 +407,7 @@ namespace Nikkud
                             }
                             catch
                             {
+                                dat.AllNounMishkalShoresh.Clear();
                                 for (int i = 1; i <= rows; i++)
                                 {
                                     NounMishkalShoreshRecord nmsr;
@@ -592,9 +592,9 @@ namespace Nikkud
             {
 
             }
-            // This runs even after the database was closed in an instance that still holds other
-            // workbooks, so that instance is asked to quit as well.
-            excel.Quit();
+            // An instance that still holds other workbooks stays open.
+            if (excel.Workbooks.Count == 0)
+                excel.Quit();
             GC.Collect();
             Marshal.FinalReleaseComObject(excel);
         }
