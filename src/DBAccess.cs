@@ -65,6 +65,8 @@ namespace Nikkud
         {
             bg = new BackgroundWorker();
             bg.DoWork += bg_DoWork;
+            // The asynchronous save is reported when it has ended, with its error if it failed.
+            bg.RunWorkerCompleted += (sender, e) => { if (e.Error != null) Messager.Show(11, e.Error.Message); else Messager.Show(14); };
 
             DatabaseStruct dat = new ExcelFile().LoadDataBase();
             if (dat.ErrorMessage != null)

@@ -583,7 +583,7 @@ namespace Nikkud
             AddItem(fileMenu, "saveItem", "שמור", SaveFile_Click, Keys.Control | Keys.S);
             AddItem(fileMenu, "saveAsItem", "שמור בשם", () => Text = "Nikkud - " + mFile.SaveNewFile(box, Encoding.UTF8));
             AddItem(fileMenu, "connectItem", "התחבר לאינדיזיין", () => { mFile.ConnectToIndesign(); StartDocument(); });
-            AddItem(fileMenu, "saveDatabaseItem", "שמור את מסד הנתונים", () => { mSearcher.SaveOnDisk(true); Messager.Show(14); });
+            AddItem(fileMenu, "saveDatabaseItem", "שמור את מסד הנתונים", () => mSearcher.SaveOnDisk(true));
             ToolStripMenuItem pointMenu = new ToolStripMenuItem("ניקוד");
             AddItem(pointMenu, "nextItem", "הבא", NextWord, Keys.F5);
             AddItem(pointMenu, "chooseItem", "בחר", Choose, Keys.F8);

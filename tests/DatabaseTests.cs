@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Threading;
 using Xunit;
 
 namespace Nikkud.Tests
@@ -124,12 +123,21 @@ namespace Nikkud.Tests
         {
             TestEnvironment.Start();
             var db = new DBAccess();
+            // The end of the save is held, as by a window that is still busy, so it shows no message.
+            var context = new HeldContext();
+            SynchronizationContext.SetSynchronizationContext(context);
             db.SaveOnDisk(true);
             db.Save("ספרן", "סַפְרָן");
-            var worker = (BackgroundWorker)typeof(DBAccess).GetField("bg", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(db);
-            for (int i = 0; i < 500 && worker.IsBusy; i++)
-                System.Threading.Thread.Sleep(10);
+            for (int i = 0; i < 500 && !context.Ended; i++)
+                Thread.Sleep(10);
+            SynchronizationContext.SetSynchronizationContext(null);
             Assert.Empty(new DBAccess().FindSynonyms("ספרן", 5));
+        }
+
+        class HeldContext : SynchronizationContext
+        {
+            public volatile bool Ended;
+            public override void Post(SendOrPostCallback d, object state) { Ended = true; }
         }
     }
 }

@@ -262,11 +262,18 @@ namespace Nikkud.Tests
         {
             Find<TextBox>("wordBox").Text = "שֻׁלְחָן";
             Click("addItem");
-            DateTime before = File.GetLastWriteTime("NikkudDataBase.dgl");
+            // A save that fails is shown with its error, and not as saved.
+            File.Move("NikkudDataBase.dgl", "kept.dgl");
             Click("saveDatabaseItem");
-            for (int i = 0; i < 100 && File.GetLastWriteTime("NikkudDataBase.dgl") == before; i++)
+            for (int i = 0; i < 100 && !mShown.Last().Contains("NikkudDataBase.dgl"); i++)
                 Pump();
-            Pump();
+            Assert.Contains("NikkudDataBase.dgl", mShown.Last());
+            Assert.DoesNotContain("מסד הנתונים נשמר.", mShown);
+            File.Move("kept.dgl", "NikkudDataBase.dgl");
+            Click("saveDatabaseItem");
+            for (int i = 0; i < 100 && mShown.Last() != "מסד הנתונים נשמר."; i++)
+                Pump();
+            Assert.Equal("מסד הנתונים נשמר.", mShown.Last());
             Assert.Contains("שֻׁלְחָן", File.ReadAllText("NikkudDataBase.dgl"));
             Find<TextBox>("wordBox").Text = "עִפָּרוֹן";
             Click("addItem");
