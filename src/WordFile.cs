@@ -58,7 +58,6 @@ namespace Nikkud
         private void Open()
         {
             this.WordApp = new ApplicationClass();
-            this.docs = new DocumentClass();
             object filename = this.FullName;
             object missingVal = System.Reflection.Missing.Value;
             object readOnly = false;
@@ -87,8 +86,11 @@ namespace Nikkud
             catch (Exception readE)
             {
                 string message = readE.Message;
-                // The exception is rethrown after the window is closed.
-                if (this.docs.ActiveWindow.Active) Close();
+                // The exception is rethrown after the window is closed, or after Word is quit when
+                // the file did not open.
+                object endSession = WdSaveOptions.wdDoNotSaveChanges;
+                if (this.docs == null) ((_Application)this.WordApp).Quit(ref endSession, ref missingVal, ref missingVal);
+                else if (this.docs.ActiveWindow.Active) Close();
                 throw;
             }
         }

@@ -38,6 +38,11 @@ namespace Microsoft.Office.Interop.Word
     public class ApplicationClass : _Application
     {
         /// <summary>
+        /// The Word applications started and not yet quit, as Word's processes.
+        /// </summary>
+        internal static readonly List<ApplicationClass> Running = new List<ApplicationClass>();
+
+        /// <summary>
         /// The open documents; the last one is the active one.
         /// </summary>
         internal readonly List<DocumentClass> OpenDocuments = new List<DocumentClass>();
@@ -45,6 +50,7 @@ namespace Microsoft.Office.Interop.Word
         public ApplicationClass()
         {
             Documents = new Documents(this);
+            Running.Add(this);
         }
 
         public Documents Documents { get; }
@@ -71,6 +77,7 @@ namespace Microsoft.Office.Interop.Word
         public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument)
         {
             OpenDocuments.Clear();
+            Running.Remove(this);
         }
     }
 

@@ -113,7 +113,10 @@ namespace Nikkud.Tests
         {
             string path = Path.Combine(TestEnvironment.Start(), "text.docx");
             File.WriteAllText(path, "שלום");
+            int running = Microsoft.Office.Interop.Word.ApplicationClass.Running.Count;
             Assert.Throws<COMException>(() => new WordFile(path));
+            // The Word started for the file is quit again.
+            Assert.Equal(running, Microsoft.Office.Interop.Word.ApplicationClass.Running.Count);
         }
     }
 }
