@@ -101,11 +101,7 @@ namespace Nikkud
 
         public void Save()
         {
-            try
-            {
-                docs.Save();
-            }
-            catch (COMException) { }
+            docs.Save();
         }
 
         public void Close()

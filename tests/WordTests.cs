@@ -118,5 +118,17 @@ namespace Nikkud.Tests
             // The Word started for the file is quit again.
             Assert.Equal(running, Microsoft.Office.Interop.Word.ApplicationClass.Running.Count);
         }
+
+        [Fact]
+        public void ASaveThatFailsIsReported()
+        {
+            string path = Path.Combine(TestEnvironment.Start(), "try.docx");
+            FileAccess file = OpenTry(path);
+            Point(file, "שָׁלוֹם");
+            // Another program holds the file open, so Word cannot write it.
+            using (File.Open(path, FileMode.Open, System.IO.FileAccess.Read, FileShare.Read))
+                Assert.Throws<COMException>(() => file.SaveFile(null, null));
+            file.WDCloseFile();
+        }
     }
 }
