@@ -57,6 +57,7 @@ namespace Nikkud
                 _pointerColor = ppp.PointerColor;
                 _pointerDistance = ppp.PointerDistance;
             }
+            ppp.Dispose();
         }
     }
 
@@ -68,10 +69,11 @@ namespace Nikkud
         }
         public int PointerDistance
         {
-            // The text is parsed on every read. Empty or non-numeric text makes Convert.ToInt32
-            // throw FormatException.
-            get { return Convert.ToInt32(txtDistance.Text); }
+            // The text is parsed on every read. Empty or non-numeric text keeps the distance the
+            // dialog was opened with.
+            get { int distance; return int.TryParse(txtDistance.Text, out distance) ? distance : _distance; }
         }
+        private int _distance;
         private System.ComponentModel.IContainer components = null;
         private Label label1;
         private Label label2;
@@ -83,6 +85,7 @@ namespace Nikkud
         public PointerPropsUi(int pDistance, Color pColor)
         {
             InitializeComponent();
+            _distance = pDistance;
             btnColor.BackColor = pColor;
             colorDialog1.Color = pColor;
             txtDistance.Text = pDistance.ToString();

@@ -76,8 +76,9 @@ namespace Nikkud.Tests
             Assert.Equal(Color.Blue, handler.PointerColor);
             Assert.Equal(25, handler.PointerDistance);
 
-            SetOptions("abc", Color.Blue);
-            Assert.Throws<FormatException>(() => handler.ShowOptions());
+            SetOptions("abc", Color.Green);
+            handler.ShowOptions();
+            Assert.Equal(Color.Green, handler.PointerColor);
             Assert.Equal(25, handler.PointerDistance);
         }
 
