@@ -182,7 +182,7 @@ namespace Nikkud
                 }
                 else if (this.Open.FileName.EndsWith("indd"))
                 {
-                    this.MyInDesignFile = new InDesignFile();
+                    this.MyInDesignFile = new InDesignFile(this.Open.FileName);
                     this.TypeOfFile = FileType.InDesign;
                     this.Name = this.Open.SafeFileName;
                     this.FullName = this.Open.FileName;

@@ -20,12 +20,12 @@ namespace Nikkud
 
         private int _selectedWordIndex = 1;
 
-        public InDesignFile()
+        public InDesignFile(string pFullName = null)
         {
-            Open();
+            Open(pFullName);
         }
 
-        public void Open()
+        public void Open(string pFullName = null)
         {
             // Initialize application.
             Type un = Type.GetTypeFromProgID("InDesign.Application");
@@ -42,6 +42,9 @@ namespace Nikkud
                 else
                     throw new Exception("בעיה בהתקשרות ליישום אינדיזיין.", ex);
             }
+
+            // A file picked to open is opened in InDesign, which makes it the active document.
+            if (pFullName != null) app.Open(pFullName);
 
             // Initialize selected word index.
             InitializeSelectedWordIndex();

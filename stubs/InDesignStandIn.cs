@@ -14,6 +14,8 @@ namespace InDesign
     public interface Application
     {
         Document ActiveDocument { get; }
+
+        object Open(object From, bool ShowingWindow = true);
     }
 
     [Guid("22CD03DD-A437-4340-9ADE-6ED2DCFC7EB9")]
@@ -98,6 +100,18 @@ namespace InDesign
                     openDocument = new DocumentClass(Path.GetFullPath(path));
                 return openDocument;
             }
+        }
+
+        /// <summary>
+        /// Opens the file, which becomes the active document: the one INDESIGN_DOCUMENT names.
+        /// </summary>
+        public object Open(object From, bool ShowingWindow = true)
+        {
+            string path = Path.GetFullPath((string)From);
+            if (openDocument == null || openDocument.FullName != path)
+                openDocument = new DocumentClass(path);
+            Environment.SetEnvironmentVariable("INDESIGN_DOCUMENT", path);
+            return openDocument;
         }
     }
 

@@ -300,6 +300,27 @@ namespace Nikkud.Tests
         }
 
         [Fact]
+        public void PointsTheInDesignDocumentPickedInTheOpenDialog()
+        {
+            File.WriteAllText("connected.txt", "פקד");
+            File.WriteAllText("story.indd", "הבית");
+            Environment.SetEnvironmentVariable("INDESIGN_DOCUMENT", Path.GetFullPath("connected.txt"));
+            try
+            {
+                Open("story.indd");
+                Click("nextItem");
+                Click("chooseItem");
+                Click("saveItem");
+                Assert.Equal(N("הַבַּיִת"), N(File.ReadAllText("story.indd")));
+                Assert.Equal("פקד", File.ReadAllText("connected.txt"));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("INDESIGN_DOCUMENT", null);
+            }
+        }
+
+        [Fact]
         public void SpeaksEnglishAndGoesOnWithoutInDesign()
         {
             Click("englishItem");
