@@ -257,7 +257,18 @@ namespace Nikkud
                     if (this.TypeOfFile == FileType.Word) this.MyWordFile.Close();
                     this.TypeOfFile = FileType.RichText;
                 }
-                else if (this.Save.FileName.EndsWith(Word3End) || this.Save.FileName.EndsWith(Word7End)) this.TypeOfFile = FileType.Word;
+                else if (this.Save.FileName.EndsWith(Word3End) || this.Save.FileName.EndsWith(Word7End))
+                {
+                    // The open Word document is saved as the new file. Other text goes from the box
+                    // into a new Word document, where it lives from then on, as in an opened one.
+                    if (this.TypeOfFile == FileType.Word) this.MyWordFile.SaveAs(this.FullName);
+                    else
+                    {
+                        this.MyWordFile = new WordFile(this.FullName, RichBox.Text);
+                        RichBox.Clear();
+                    }
+                    this.TypeOfFile = FileType.Word;
+                }
                 
                 this.SaveFile(RichBox, FormEncoding);
             }

@@ -55,6 +55,20 @@ namespace Nikkud
             Open();
         }
 
+        /// <summary>
+        /// A new Word document holding the text, saved as the file.
+        /// </summary>
+        public WordFile(string FileName, string Text)
+        {
+            object missingVal = System.Reflection.Missing.Value;
+            this.WordApp = new ApplicationClass();
+            this.docs = this.WordApp.Documents.Add(ref missingVal, ref missingVal, ref missingVal, ref missingVal);
+            this.WordApp.Visible = true;
+            // Lines of the text end in '\n', paragraphs of Word in '\r'.
+            this.docs.ActiveWindow.Selection.Text = Text.Replace('\n', '\r');
+            SaveAs(FileName);
+        }
+
         private void Open()
         {
             this.WordApp = new ApplicationClass();
@@ -102,6 +116,20 @@ namespace Nikkud
         public void Save()
         {
             docs.Save();
+        }
+
+        /// <summary>
+        /// Saves the document as the file, which it is from then on.
+        /// </summary>
+        public void SaveAs(string FileName)
+        {
+            object filename = FileName;
+            object missingVal = System.Reflection.Missing.Value;
+            this.docs.SaveAs(ref filename, ref missingVal, ref missingVal, ref missingVal,
+                ref missingVal, ref missingVal, ref missingVal, ref missingVal,
+                ref missingVal, ref missingVal, ref missingVal, ref missingVal,
+                ref missingVal, ref missingVal, ref missingVal, ref missingVal);
+            this.FullName = FileName;
         }
 
         public void Close()

@@ -104,6 +104,13 @@ namespace Microsoft.Office.Interop.Word
             application.OpenDocuments.Add(document);
             return document;
         }
+
+        public Document Add(ref object Template, ref object NewTemplate, ref object DocumentType, ref object Visible)
+        {
+            DocumentClass document = new DocumentClass(application);
+            application.OpenDocuments.Add(document);
+            return document;
+        }
     }
 
     public interface Document
@@ -119,6 +126,11 @@ namespace Microsoft.Office.Interop.Word
         Range Range(int Start, int End);
 
         void Save();
+
+        void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password,
+            ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts,
+            ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding,
+            ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks);
 
         bool Undo(object Times);
     }
@@ -155,7 +167,7 @@ namespace Microsoft.Office.Interop.Word
         internal readonly List<Letter> Letters = new List<Letter>();
         internal readonly ApplicationClass Owner;
         internal readonly string DefaultFont = "Times New Roman";
-        private readonly string path;
+        private string path;
         private readonly Stack<(int Start, List<Letter> Removed, int Inserted)> edits = new Stack<(int, List<Letter>, int)>();
 
         /// <summary>
@@ -165,6 +177,14 @@ namespace Microsoft.Office.Interop.Word
         {
             ActiveWindow = new Window(this);
             Letters.Add(new Letter { Value = '\r' });
+        }
+
+        /// <summary>
+        /// A new blank document of the application, in no file until it is saved as one.
+        /// </summary>
+        internal DocumentClass(ApplicationClass owner) : this()
+        {
+            Owner = owner;
         }
 
         internal DocumentClass(ApplicationClass owner, string path)
@@ -261,6 +281,32 @@ namespace Microsoft.Office.Interop.Word
             {
                 throw new COMException("Word cannot save the document. " + e.Message, e);
             }
+        }
+
+        /// <summary>
+        /// Makes the document the file: its own file copied there (a blank one for a new document),
+        /// then written over as Save writes.
+        /// </summary>
+        public void SaveAs(ref object FileName, ref object FileFormat, ref object LockComments, ref object Password,
+            ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended, ref object EmbedTrueTypeFonts,
+            ref object SaveNativePictureFormat, ref object SaveFormsData, ref object SaveAsAOCELetter, ref object Encoding,
+            ref object InsertLineBreaks, ref object AllowSubstitutions, ref object LineEnding, ref object AddBiDiMarks)
+        {
+            string to = System.IO.Path.GetFullPath((string)FileName);
+            try
+            {
+                if (path == null)
+                    using (WordprocessingDocument file = WordprocessingDocument.Create(to, DocumentFormat.OpenXml.WordprocessingDocumentType.Document))
+                        file.AddMainDocumentPart().Document = new W.Document(new W.Body(new W.Paragraph()));
+                else if (System.IO.Path.GetFullPath(path) != to)
+                    System.IO.File.Copy(path, to, true);
+            }
+            catch (Exception e)
+            {
+                throw new COMException("Word cannot save the document. " + e.Message, e);
+            }
+            path = to;
+            Save();
         }
 
         private static bool SameFormat(Letter a, Letter b)

@@ -104,6 +104,29 @@ namespace Nikkud.Tests
             mDialog = form => form.DialogResult = DialogResult.OK;
         }
 
+        /// <summary>
+        /// Saves through the window's Save as command, under the name the user types in the dialog.
+        /// </summary>
+        private void SaveAs(string pPath)
+        {
+            FileAccess file = (FileAccess)typeof(Form1).GetField("mFile", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mForm);
+            mDialog = form =>
+            {
+                FileDialog dialog = (FileDialog)typeof(FileAccess).GetProperty("Save", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(file);
+                // The name typed in the dialog's own box, then its Save button pressed.
+                ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).Text = Path.GetFullPath(pPath);
+                ((Button)typeof(FileDialog).GetField("openSaveButton", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog)).PerformClick();
+            };
+            Click("saveAsItem");
+            mDialog = form => form.DialogResult = DialogResult.OK;
+        }
+
+        private static string[] Paragraphs(string pPath)
+        {
+            using (var doc = DocumentFormat.OpenXml.Packaging.WordprocessingDocument.Open(pPath, false))
+                return doc.MainDocumentPart.Document.Body.Elements<DocumentFormat.OpenXml.Wordprocessing.Paragraph>().Select(p => N(p.InnerText)).ToArray();
+        }
+
         [Fact]
         public void StartShowsTheTrialDaysLeft()
         {
@@ -195,6 +218,20 @@ namespace Nikkud.Tests
             Click("chooseItem");
             Click("saveItem");
             Assert.Equal(N("וּבַיִת הספר, פָּקַד"), N(File.ReadAllText("text.txt")));
+        }
+
+        [Fact]
+        public void SavesTheTextAndThenItsWordDocumentAsWordFiles()
+        {
+            File.WriteAllText("text.txt", "ובית הספר\nפקד");
+            Open("text.txt");
+            SaveAs("text.docx");
+            Assert.Equal(new[] { N("ובית הספר"), N("פקד") }, Paragraphs("text.docx"));
+            Click("nextItem");
+            Click("chooseItem");
+            SaveAs("other.docx");
+            Assert.Equal(new[] { N("וּבַיִת הספר"), N("פקד") }, Paragraphs("other.docx"));
+            Assert.Equal(new[] { N("ובית הספר"), N("פקד") }, Paragraphs("text.docx"));
         }
 
         [Fact]
