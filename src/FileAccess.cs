@@ -99,7 +99,7 @@ namespace Nikkud
             }
 
             this.Open = new OpenFileDialog();
-            this.Open.Filter = "קבצי טקסט עשיר (*.rtf)|*.rtf|קבצי טקסט (*.txt)|*.txt|קבצי וורד 2003 (*.doc)|*.doc|קבצי וורד (*.docx)|*.docx|קבצי אינדיזיין (*.indd)|*.indd|קבצי יונתן (*.givald)|(*.givald)|כל הקבצים|*.*";
+            this.Open.Filter = "קבצי טקסט עשיר (*.rtf)|*.rtf|קבצי טקסט (*.txt)|*.txt|קבצי וורד 2003 (*.doc)|*.doc|קבצי וורד (*.docx)|*.docx|קבצי אינדיזיין (*.indd)|*.indd|קבצי יונתן (*.givald)|*.givald|כל הקבצים|*.*";
             // FilterIndex is 1-based, so 7 selects the seventh pair, "all files", as the filter
             // shown first.
             this.Open.FilterIndex = 7;
