@@ -247,14 +247,14 @@ namespace Nikkud
                 this.FullName = this.Save.InitialDirectory + this.Save.FileName;
                 if (this.Save.FileName.EndsWith(TxtEnd))
                 {
-                    // The open Word document is closed before switching, since a text save writes
-                    // the RichTextBox contents, not Word's.
-                    if (this.TypeOfFile == FileType.Word) this.MyWordFile.Close();
+                    // The open Word document's text is put in the box and the document closed
+                    // before switching, since a text save writes the RichTextBox contents.
+                    if (this.TypeOfFile == FileType.Word) { RichBox.Text = this.MyWordFile.Text; this.MyWordFile.Close(); }
                     this.TypeOfFile = FileType.Text;
                 }
                 else if (this.Save.FileName.EndsWith(RTFEnd))
                 {
-                    if (this.TypeOfFile == FileType.Word) this.MyWordFile.Close();
+                    if (this.TypeOfFile == FileType.Word) { RichBox.Text = this.MyWordFile.Text; this.MyWordFile.Close(); }
                     this.TypeOfFile = FileType.RichText;
                 }
                 else if (this.Save.FileName.EndsWith(Word3End) || this.Save.FileName.EndsWith(Word7End))

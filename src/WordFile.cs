@@ -43,6 +43,14 @@ namespace Nikkud
             private set { this.mName = value; }
         }
 
+        /// <summary>
+        /// The document's text, its paragraphs ending in '\n' as lines of a text box do.
+        /// </summary>
+        public string Text
+        {
+            get { return docs.Range(0, mTextLength).Text.Replace('\r', '\n'); }
+        }
+
         public bool IsOnTop
         {
             get {return true; }

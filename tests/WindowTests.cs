@@ -221,7 +221,7 @@ namespace Nikkud.Tests
         }
 
         [Fact]
-        public void SavesTheTextAndThenItsWordDocumentAsWordFiles()
+        public void SavesUnderANewNameAsWordAndBackAsText()
         {
             File.WriteAllText("text.txt", "ובית הספר\nפקד");
             Open("text.txt");
@@ -232,6 +232,8 @@ namespace Nikkud.Tests
             SaveAs("other.docx");
             Assert.Equal(new[] { N("וּבַיִת הספר"), N("פקד") }, Paragraphs("other.docx"));
             Assert.Equal(new[] { N("ובית הספר"), N("פקד") }, Paragraphs("text.docx"));
+            SaveAs("other.txt");
+            Assert.Equal(N("וּבַיִת הספר\nפקד"), N(File.ReadAllText("other.txt")));
         }
 
         [Fact]
