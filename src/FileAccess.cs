@@ -99,7 +99,7 @@ namespace Nikkud
             }
 
             this.Open = new OpenFileDialog();
-            this.Open.Filter = "קבצי טקסט עשיר (*.rtf)|*.rtf|קבצי טקסט (*.txt)|*.txt|קבצי וורד 2003 (*.doc)|*.doc|קבצי וורד (*.docx)|*.docx|קבצי אינדיזיין (*.indd)|*.indd|קבצי יונתן (*.givald)|(*.givald)|כל הקבצים|*.*";
+            this.Open.Filter = "קבצי טקסט עשיר (*.rtf)|*.rtf|קבצי טקסט (*.txt)|*.txt|קבצי וורד 2003 (*.doc)|*.doc|קבצי וורד (*.docx)|*.docx|קבצי אינדיזיין (*.indd)|*.indd|קבצי יונתן (*.givald)|*.givald|כל הקבצים|*.*";
             // FilterIndex is 1-based, so 7 selects the seventh pair, "all files", as the filter
             // shown first.
             this.Open.FilterIndex = 7;
@@ -182,7 +182,7 @@ namespace Nikkud
                 }
                 else if (this.Open.FileName.EndsWith("indd"))
                 {
-                    this.MyInDesignFile = new InDesignFile();
+                    this.MyInDesignFile = new InDesignFile(this.Open.FileName);
                     this.TypeOfFile = FileType.InDesign;
                     this.Name = this.Open.SafeFileName;
                     this.FullName = this.Open.FileName;
@@ -247,17 +247,28 @@ namespace Nikkud
                 this.FullName = this.Save.InitialDirectory + this.Save.FileName;
                 if (this.Save.FileName.EndsWith(TxtEnd))
                 {
-                    // The open Word document is closed before switching, since a text save writes
-                    // the RichTextBox contents, not Word's.
-                    if (this.TypeOfFile == FileType.Word) this.MyWordFile.Close();
+                    // The open Word document's text is put in the box and the document closed
+                    // before switching, since a text save writes the RichTextBox contents.
+                    if (this.TypeOfFile == FileType.Word) { RichBox.Text = this.MyWordFile.Text; this.MyWordFile.Close(); }
                     this.TypeOfFile = FileType.Text;
                 }
                 else if (this.Save.FileName.EndsWith(RTFEnd))
                 {
-                    if (this.TypeOfFile == FileType.Word) this.MyWordFile.Close();
+                    if (this.TypeOfFile == FileType.Word) { RichBox.Text = this.MyWordFile.Text; this.MyWordFile.Close(); }
                     this.TypeOfFile = FileType.RichText;
                 }
-                else if (this.Save.FileName.EndsWith(Word3End) || this.Save.FileName.EndsWith(Word7End)) this.TypeOfFile = FileType.Word;
+                else if (this.Save.FileName.EndsWith(Word3End) || this.Save.FileName.EndsWith(Word7End))
+                {
+                    // The open Word document is saved as the new file. Other text goes from the box
+                    // into a new Word document, where it lives from then on, as in an opened one.
+                    if (this.TypeOfFile == FileType.Word) this.MyWordFile.SaveAs(this.FullName);
+                    else
+                    {
+                        this.MyWordFile = new WordFile(this.FullName, RichBox.Text);
+                        RichBox.Clear();
+                    }
+                    this.TypeOfFile = FileType.Word;
+                }
                 
                 this.SaveFile(RichBox, FormEncoding);
             }

@@ -43,6 +43,14 @@ namespace Nikkud
             private set { this.mName = value; }
         }
 
+        /// <summary>
+        /// The document's text, its paragraphs ending in '\n' as lines of a text box do.
+        /// </summary>
+        public string Text
+        {
+            get { return docs.Range(0, mTextLength).Text.Replace('\r', '\n'); }
+        }
+
         public bool IsOnTop
         {
             get {return true; }
@@ -55,10 +63,23 @@ namespace Nikkud
             Open();
         }
 
+        /// <summary>
+        /// A new Word document holding the text, saved as the file.
+        /// </summary>
+        public WordFile(string FileName, string Text)
+        {
+            object missingVal = System.Reflection.Missing.Value;
+            this.WordApp = new ApplicationClass();
+            this.docs = this.WordApp.Documents.Add(ref missingVal, ref missingVal, ref missingVal, ref missingVal);
+            this.WordApp.Visible = true;
+            // Lines of the text end in '\n', paragraphs of Word in '\r'.
+            this.docs.ActiveWindow.Selection.Text = Text.Replace('\n', '\r');
+            SaveAs(FileName);
+        }
+
         private void Open()
         {
             this.WordApp = new ApplicationClass();
-            this.docs = new DocumentClass();
             object filename = this.FullName;
             object missingVal = System.Reflection.Missing.Value;
             object readOnly = false;
@@ -87,8 +108,11 @@ namespace Nikkud
             catch (Exception readE)
             {
                 string message = readE.Message;
-                // The exception is rethrown after the window is closed.
-                if (this.docs.ActiveWindow.Active) Close();
+                // The exception is rethrown after the window is closed, or after Word is quit when
+                // the file did not open.
+                object endSession = WdSaveOptions.wdDoNotSaveChanges;
+                if (this.docs == null) ((_Application)this.WordApp).Quit(ref endSession, ref missingVal, ref missingVal);
+                else if (this.docs.ActiveWindow.Active) Close();
                 throw;
             }
         }
@@ -99,11 +123,21 @@ namespace Nikkud
 
         public void Save()
         {
-            try
-            {
-                docs.Save();
-            }
-            catch (COMException) { }
+            docs.Save();
+        }
+
+        /// <summary>
+        /// Saves the document as the file, which it is from then on.
+        /// </summary>
+        public void SaveAs(string FileName)
+        {
+            object filename = FileName;
+            object missingVal = System.Reflection.Missing.Value;
+            this.docs.SaveAs(ref filename, ref missingVal, ref missingVal, ref missingVal,
+                ref missingVal, ref missingVal, ref missingVal, ref missingVal,
+                ref missingVal, ref missingVal, ref missingVal, ref missingVal,
+                ref missingVal, ref missingVal, ref missingVal, ref missingVal);
+            this.FullName = FileName;
         }
 
         public void Close()
