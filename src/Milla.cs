@@ -585,14 +585,12 @@ namespace Nikkud
 
             SentenceCut wc = GetFirstWord(curText);
             retVal.Add(wc.Word);
-            // Advances by Word rather than UnProcessedWord, so characters that are dropped from
-            // Word get left in the text.
-            curText = curText.Substring(wc.Word.Length + wc.CharsBeforeWord.Length);
+            curText = curText.Substring(wc.UnProcessedWord.Length + wc.CharsBeforeWord.Length);
             while (curText.Length > 0)
             {
                 wc = GetFirstWord(curText);
                 retVal.Add(wc.Word);
-                curText = curText.Substring(wc.Word.Length + wc.CharsBeforeWord.Length);
+                curText = curText.Substring(wc.UnProcessedWord.Length + wc.CharsBeforeWord.Length);
             }
 
             return retVal;

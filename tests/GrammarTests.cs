@@ -59,6 +59,7 @@ namespace Nikkud.Tests
 
         [Theory]
         [InlineData("ברא אלהים", "בָּרָ֣א אֱלֹהִ֑ים")]
+        [InlineData("בָּרָ֣א אֱלֹהִ֑ים", "בָּרָ֣א אֱלֹהִ֑ים")]
         [InlineData("ובראשית", "וּבְרֵאשִׁ֖ית")]
         public void TanachSearchFindsTheVerseAndReadsItsPlace(string pWords, string pExpected)
         {
