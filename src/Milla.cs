@@ -150,7 +150,7 @@ namespace Nikkud
         {
             string retVal = "";
             int i = 0;
-            while (i < Tehiliyot.Length)
+            for (int letters = 0; letters < Tehiliyot.Length; letters++)
             {
                 retVal += Dotted[i];
                 i++;
