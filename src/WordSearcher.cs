@@ -240,7 +240,7 @@ namespace Nikkud {
 										(ret[j].Dotted[Index + 1] == '\u05B9' && (!Dot.IsNikkud(ret[j].Dotted[Index - 1]) || ret[j].Dotted[Index - 1] == '\u05BC'))
 									))))
 							Keep = pDoubleChar == 'י' && Index < ret[j].Dotted.Length - 2 &&
-								(ret[j].Dotted.Substring(Index, 2) == "וּ" || ret[j].Dotted.Substring(Index, 2) == "וֹ");
+								(ret[j].Dotted.Substring(Index + 1, 2) == "וּ" || ret[j].Dotted.Substring(Index + 1, 2) == "וֹ");
 						else
 							Keep = true;
 					} else

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -55,6 +56,21 @@ namespace Nikkud.Tests
             List<Milla> options = Options(searcher, pTyped, pFullSpellingOnly);
 
             Assert.Equal(N(pExpected), string.Join("|", options.Select(o => N(o.Dotted))));
+        }
+
+        /// <summary>
+        /// A word saved in the database (its unpointed form may be shorter, as an abbreviation's) and
+        /// found as the user types it.
+        /// </summary>
+        [Theory]
+        [InlineData("ראיון", "רֵאָיוֹן", "ראייון", false)]
+        public void FindWordOptionsFindsASavedWordAsTyped(string pNotDotted, string pDotted, string pTyped, bool pFullSpellingOnly)
+        {
+            TestEnvironment.Start();
+            WordSearcher searcher = new WordSearcher();
+            searcher.Save(new Noun(pNotDotted, pDotted, DateTime.Now));
+
+            Assert.Equal(N(pDotted), N(Assert.Single(Options(searcher, pTyped, pFullSpellingOnly)).Dotted));
         }
 
         [Theory]
