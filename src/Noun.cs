@@ -28,7 +28,7 @@ namespace Nikkud {
 			if (pDotted.Contains(' ')) Shiyuch = שיוך.RasheTevoth;
 			else {
 				if (NotDotted.Length < pDotted.WithoutDots().Length) {
-					if ((NotDotted.Length == 1 && pDotted[0] == NotDotted[0]) || pDotted.StartsWith(NotDotted)) Shiyuch = שיוך.Kisur;
+					if ((NotDotted.Length == 1 && pDotted[0] == NotDotted[0]) || pDotted.WithoutDots().StartsWith(NotDotted)) Shiyuch = שיוך.Kisur;
 					else Shiyuch = שיוך.Bituy;
 				} else Shiyuch = שיוך.Full;
 			}

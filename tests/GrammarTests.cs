@@ -64,6 +64,7 @@ namespace Nikkud.Tests
         /// </summary>
         [Theory]
         [InlineData("ראיון", "רֵאָיוֹן", "ראייון", false)]
+        [InlineData("רח", "רְחוֹב", "רח", true)]
         public void FindWordOptionsFindsASavedWordAsTyped(string pNotDotted, string pDotted, string pTyped, bool pFullSpellingOnly)
         {
             TestEnvironment.Start();
