@@ -71,7 +71,7 @@ namespace Nikkud
             if (raw.Last() == 1463 && Dot.IsThroaty(raw[raw.Length - 2])) { return true; }
             if ((vowel == 1462 || vowel == 1465 || vowel == 1461) && lastDagesh == 1463 && Dot.IsThroaty(raw[dageshLocation + 1]) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
             if ((vowel == 1462 || vowel == 1465 || vowel == 1461) && lastDagesh == 1462 && (raw.Length <= dageshLocation + 1 || !"החע".Contains(raw[dageshLocation + 1])) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
-            if (vowel == 1464 && lastDagesh == 1462 && !Dot.IsThroaty(raw[dageshLocation + 1]) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
+            if (vowel == 1464 && lastDagesh == 1462 && (raw.Length <= dageshLocation + 1 || !Dot.IsThroaty(raw[dageshLocation + 1])) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
             if (vowel == 1465 && raw.EndsWith("וּ")) { return true; }
             if ((vowel == 1463 || vowel == 1464) && lastDagesh == 1460 && raw[dageshLocation - 1] == 'י') { return true; }
             if (vowel == 1462 && raw.EndsWith("ִי")) { return true; }
@@ -476,7 +476,7 @@ namespace Nikkud
             for (int i = pCursorLocation; i < pText.Length && pText[i] != ' ' && pText[i] != '\n'; i++)
                 currWord += pText[i].ToString();
 
-            for (int i = pCursorLocation; i > 0 && pText[i] != ' ' && pText[i] != '\n'; i--)
+            for (int i = pCursorLocation - 1; i >= 0 && pText[i] != ' ' && pText[i] != '\n'; i--)
                 currWord = pText[i].ToString() + currWord;
 
             int count = 0;

@@ -92,6 +92,7 @@ namespace Nikkud.Tests
         [InlineData("מֶלֶךְ", true, "מֶ\u0591לֶךְ")]
         [InlineData("דָבָר", false, "דָבָ\u0591ר")]
         [InlineData("סָפַרְתִּי", false, "סָ\u05BDפַרְתִּ\u0591י")]
+        [InlineData("דָבָרֶ", true, "דָבָ\u0591רֶ")]
         public void InsertTaamPutsTheTaamOnTheStressedSyllable(string pWord, bool pMilel, string pExpected)
         {
             Assert.Equal(pMilel, Taam.IsMilel(pWord));
@@ -107,6 +108,12 @@ namespace Nikkud.Tests
 
             Assert.False(result.Valid);
             Assert.Equal("אתנחתא חייב להיות לאחר טיפחא או מונח בלבד.", result.ErrorText);
+        }
+
+        [Fact]
+        public void YetivFitsAWordStressedOnItsFirstSyllableWithTheCursorOnAVowel()
+        {
+            Assert.True(Taam.IsValidTaam(Taam.Yetiv, "מֶלֶךְ", 1, Taam.IsMilel("מֶלֶךְ")).Valid);
         }
 
         [Fact]
