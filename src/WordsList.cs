@@ -465,8 +465,8 @@ namespace Nikkud
                         //ריצה 5: עסקיה הבטחת נאמנות. -
                         //ריצה 6: עסקיה הבטחת נאמנות? -
                         //ריצה 7: עסקיה "ס"י"ה - -        
-                        if (!_gereshAfter && !other_sign) _simpleWords[i] = newWord.Replace(" -", "\" -");
-                        else if (!other_sign) _simpleWords[i] = newWord.Replace("\' -", "\" -");
+                        if (!_gereshAfter && !other_sign) _simpleWords[i] = newWord.Insert(newWord.Length - 2, "\"");
+                        else if (!other_sign) _simpleWords[i] = newWord.Remove(newWord.Length - 3) + "\"" + newWord.Substring(newWord.Length - 2);
                         else if (!_gereshAfter) _simpleWords[i] = newWord.Insert(newWord.Length - 3, "\"");
                         else _simpleWords[i] = newWord.Remove(newWord.Length - 4) + "\"" + newWord.Substring(newWord.Length - 3);
                     }
@@ -494,7 +494,7 @@ namespace Nikkud
                     //ריצה 4: עסקיה הבטחת נאמנות? -
                     //ריצה 5: עסקיה "ס"י"ה - -        
                     for (int i = 0; i < _simpleWords.Length; i++)
-                        if (!other_sign) _simpleWords[i] = _simpleWords[i].Replace("\" -", " -");
+                        if (!other_sign) _simpleWords[i] = _simpleWords[i].Remove(_simpleWords[i].Length - 3, 1);
                         else _simpleWords[i] = _simpleWords[i].Remove(_simpleWords[i].Length - 4, 1);
                 }
                 _quotesAfter = false;
@@ -570,8 +570,8 @@ namespace Nikkud
                         //ריצה 4: עסקיה הבטחת נאמנות. -'
                         //ריצה 5: עסקיה הבטחת נאמנות? - ' 
                         //ריצה 6: עסקיה "ס"י"ה - '
-                        if (!_quotesAfter && !other_sign) _simpleWords[i] = newWord.Replace(" -", "' -");
-                        else if (!other_sign) _simpleWords[i] = newWord.Replace("\" -", "' -");
+                        if (!_quotesAfter && !other_sign) _simpleWords[i] = newWord.Insert(newWord.Length - 2, "'");
+                        else if (!other_sign) _simpleWords[i] = newWord.Remove(newWord.Length - 3) + "'" + newWord.Substring(newWord.Length - 2);
                         else if (!_quotesAfter) _simpleWords[i] = newWord.Insert(newWord.Length - 3, "'");
                         else _simpleWords[i] = newWord.Remove(newWord.Length - 4) + "'" + newWord.Substring(newWord.Length - 3);
                     }
@@ -600,7 +600,7 @@ namespace Nikkud
                     //ריצה 5: עסקיה הבטחת נאמנות? - ' 
                     //ריצה 6: עסקיה "ס"י"ה - '
                     for (int i = 0; i < _simpleWords.Length; i++)
-                        if (!other_sign) _simpleWords[i] = _simpleWords[i].Replace("' -", " -");
+                        if (!other_sign) _simpleWords[i] = _simpleWords[i].Remove(_simpleWords[i].Length - 3, 1);
                         else _simpleWords[i] = _simpleWords[i].Remove(_simpleWords[i].Length - 4, 1);
                 }
                 _gereshAfter = false;

@@ -124,5 +124,23 @@ namespace Nikkud.Tests
 
             Assert.Equal(N("צַהַ\"ל"), N(list.GetWordWithSpecialChars(0, "צה\"ל")));
         }
+
+        /// <summary>
+        /// With the en dash on, a mark after the word goes before the dash, and comes off again.
+        /// </summary>
+        [Theory]
+        [InlineData("–|\"2|'2", "בַּיִת' –")]
+        [InlineData("–|'2|\"2", "בַּיִת\" –")]
+        [InlineData("–|\"2|\"2", "בַּיִת –")]
+        [InlineData("–|'2|'2", "בַּיִת –")]
+        public void MarksAfterTheWordGoBeforeTheEnDash(string pSigns, string pExpected)
+        {
+            TestEnvironment.Start();
+            WordsList list = new WordsList(Options(new WordSearcher(), "בית", false));
+            foreach (string sign in pSigns.Split('|'))
+                list.AddPunctuation(sign);
+
+            Assert.Equal(N(pExpected), N(list.GetListForView()[0]));
+        }
     }
 }
