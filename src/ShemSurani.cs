@@ -127,7 +127,7 @@ namespace Nikkud
                         if (word[index - 2] == 1467)
                             charToInsert = 'ָ';
                         else
-                            if (word[index - 1] == 'ע' && (Gizra == Gizra.Nala && word[index + 2] != 1456 || word.Last() == 'א'))
+                            if (word[index - 1] == 'ע' && (Gizra == Gizra.Nala && (word.Length <= index + 2 || word[index + 2] != 1456) || word.Last() == 'א'))
                             {
                                 charToInsert = 'ַ';
                             }
@@ -158,9 +158,9 @@ namespace Nikkud
                         // A sheva under a throat letter becomes hataf patah, or full patah when
                         // the next letter also has sheva. The listed roots always take this path,
                         // and het before a sheva-marked letter never does.
-                        if ((!(Dot.IsShevaNah(word, index)) || !Dot.IsBegedKefet(word[index + 1]) || (Shoresh == "עבר") || (Shoresh == "אכל") || (Shoresh == "אפ") || (Shoresh == "אבד") || (Shoresh == "אפל") || (Shoresh == "עבד") || (Shoresh == "אבק") || (Shoresh == "אהב")) && (word[index - 1] != 1495 || word[index + 2] != 1456))
+                        if ((!(Dot.IsShevaNah(word, index)) || !Dot.IsBegedKefet(word[index + 1]) || (Shoresh == "עבר") || (Shoresh == "אכל") || (Shoresh == "אפ") || (Shoresh == "אבד") || (Shoresh == "אפל") || (Shoresh == "עבד") || (Shoresh == "אבק") || (Shoresh == "אהב")) && (word[index - 1] != 1495 || word.Length <= index + 2 || word[index + 2] != 1456))
                         {
-                            if (index < word.Length - 1 && word[index + 2] == 1456)
+                            if (index < word.Length - 2 && word[index + 2] == 1456)
                                 charToInsert = 'ַ';
                             else
                                 charToInsert = 'ֲ';
