@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -57,8 +58,25 @@ namespace Nikkud.Tests
             Assert.Equal(N(pExpected), string.Join("|", options.Select(o => N(o.Dotted))));
         }
 
+        /// <summary>
+        /// A word saved in the database (its unpointed form may be shorter, as an abbreviation's) and
+        /// found as the user types it.
+        /// </summary>
+        [Theory]
+        [InlineData("ראיון", "רֵאָיוֹן", "ראייון", false)]
+        [InlineData("רח", "רְחוֹב", "רח", true)]
+        public void FindWordOptionsFindsASavedWordAsTyped(string pNotDotted, string pDotted, string pTyped, bool pFullSpellingOnly)
+        {
+            TestEnvironment.Start();
+            WordSearcher searcher = new WordSearcher();
+            searcher.Save(new Noun(pNotDotted, pDotted, DateTime.Now));
+
+            Assert.Equal(N(pDotted), N(Assert.Single(Options(searcher, pTyped, pFullSpellingOnly)).Dotted));
+        }
+
         [Theory]
         [InlineData("ברא אלהים", "בָּרָ֣א אֱלֹהִ֑ים")]
+        [InlineData("בָּרָ֣א אֱלֹהִ֑ים", "בָּרָ֣א אֱלֹהִ֑ים")]
         [InlineData("ובראשית", "וּבְרֵאשִׁ֖ית")]
         public void TanachSearchFindsTheVerseAndReadsItsPlace(string pWords, string pExpected)
         {
@@ -74,6 +92,7 @@ namespace Nikkud.Tests
         [InlineData("מֶלֶךְ", true, "מֶ\u0591לֶךְ")]
         [InlineData("דָבָר", false, "דָבָ\u0591ר")]
         [InlineData("סָפַרְתִּי", false, "סָ\u05BDפַרְתִּ\u0591י")]
+        [InlineData("דָבָרֶ", true, "דָבָ\u0591רֶ")]
         public void InsertTaamPutsTheTaamOnTheStressedSyllable(string pWord, bool pMilel, string pExpected)
         {
             Assert.Equal(pMilel, Taam.IsMilel(pWord));
@@ -92,12 +111,36 @@ namespace Nikkud.Tests
         }
 
         [Fact]
+        public void YetivFitsAWordStressedOnItsFirstSyllableWithTheCursorOnAVowel()
+        {
+            Assert.True(Taam.IsValidTaam(Taam.Yetiv, "מֶלֶךְ", 1, Taam.IsMilel("מֶלֶךְ")).Valid);
+        }
+
+        [Fact]
         public void ChosenWordKeepsTheTypedGershayim()
         {
             TestEnvironment.Start();
             WordsList list = new WordsList(Options(new WordSearcher(), "צהל", false));
 
             Assert.Equal(N("צַהַ\"ל"), N(list.GetWordWithSpecialChars(0, "צה\"ל")));
+        }
+
+        /// <summary>
+        /// With the en dash on, a mark after the word goes before the dash, and comes off again.
+        /// </summary>
+        [Theory]
+        [InlineData("–|\"2|'2", "בַּיִת' –")]
+        [InlineData("–|'2|\"2", "בַּיִת\" –")]
+        [InlineData("–|\"2|\"2", "בַּיִת –")]
+        [InlineData("–|'2|'2", "בַּיִת –")]
+        public void MarksAfterTheWordGoBeforeTheEnDash(string pSigns, string pExpected)
+        {
+            TestEnvironment.Start();
+            WordsList list = new WordsList(Options(new WordSearcher(), "בית", false));
+            foreach (string sign in pSigns.Split('|'))
+                list.AddPunctuation(sign);
+
+            Assert.Equal(N(pExpected), N(list.GetListForView()[0]));
         }
     }
 }
