@@ -660,7 +660,7 @@ namespace Nikkud
         /// </summary>
         public void UpdateDate(string pWord, string pWordDotted)
         {
-            bool flag = false;
+            bool found = false;
             int i = 0;
             if (mAllWords.Count > 0)
             {
@@ -668,23 +668,19 @@ namespace Nikkud
                 {
                     if (mAllWords[i].Word == pWord && mAllWords[i].DottedWord == pWordDotted)
                     {
-                        bool pUpdate = true;
-                        flag = true;
-                        if (pUpdate)
-                        {
-                            WordsRecord R;
-                            R.Id = mAllWords[i].Id;
-                            R.DottedWord = pWordDotted;
-                            R.Word = pWord;
-                            R.LastUpdated = System.DateTime.Now;
-                            mAllWords[i] = R;
-                        }
+                        found = true;
+                        WordsRecord R;
+                        R.Id = mAllWords[i].Id;
+                        R.DottedWord = pWordDotted;
+                        R.Word = pWord;
+                        R.LastUpdated = System.DateTime.Now;
+                        mAllWords[i] = R;
                         break;
                     }
                     i++;
                 }
             }
-            if (!flag)
+            if (!found)
             {
                 Save(pWord, pWordDotted);
             }
@@ -697,7 +693,7 @@ namespace Nikkud
         /// </summary>
         public void UpdateDate(string pShoresh, Gizra pGizra)
         {
-            bool flag = false;
+            bool found = false;
             int i = 0;
             if (mAllShorashim.Count > 0)
             {
@@ -705,7 +701,7 @@ namespace Nikkud
                 {
                     if (mAllShorashim[i].Shoresh == pShoresh && mAllShorashim[i].gizra == pGizra)
                     {
-                        flag = true;
+                        found = true;
                         ShoreshRecord Shoresh = new ShoreshRecord();
                         Shoresh.ID = mAllShorashim[i].ID;
                         Shoresh.Shoresh = pShoresh;
@@ -720,7 +716,7 @@ namespace Nikkud
                     i++;
                 }
             }
-            if (!flag)
+            if (!found)
             {
                 Save(pShoresh, pGizra);
             }
@@ -738,7 +734,7 @@ namespace Nikkud
         public void Delete(string pWord, string pWordDotted)
         {
             int i = 0;
-            bool flag1 = false;
+            bool found = false;
 
             if (mAllWords.Count > 0)
             {
@@ -778,14 +774,14 @@ namespace Nikkud
                             ToDoCommands.Add("delete from Words where " + sCommandLike);
                         }
 
-                        flag1 = true;
+                        found = true;
                         break;
                     }
                     i++;
                 }
                 // An empty list skips the search and does not throw. A missing word in a non-empty
                 // list does.
-                if (!flag1)
+                if (!found)
                 {
                     //error message
                     throw new Exception("המילה לא נמצאה במאגר");
@@ -796,7 +792,7 @@ namespace Nikkud
         public void Delete(string pShoresh)
         {
             int i = 0;
-            bool flag1 = false;
+            bool found = false;
 
             if (mAllShorashim.Count > 0)
             {
@@ -809,12 +805,12 @@ namespace Nikkud
                         mAllShorashim.RemoveAt(i);
                         ToDoCommands.Add("delete from Shorashim where shoresh = '" + pShoresh.Replace("'", "''") + "'");
 
-                        flag1 = true;
+                        found = true;
                         break;
                     }
                     i++;
                 }
-                if (!flag1)
+                if (!found)
                 {
                     //error message
                     throw new Exception("המילה לא נמצאה במאגר");
@@ -984,14 +980,14 @@ namespace Nikkud
             ShoreshRecord Shoresh=null;
 
             int start, middle, end;
-            bool flag = false;
+            bool found = false;
             int compare;
             end = mAllShorashim.Count;
             start = 0;
 
             // The window is start (included) to end (excluded); it ends empty when the root is
             // not there.
-            while (!flag && start < end)
+            while (!found && start < end)
             {
                 middle = (start + end) / 2;
 
@@ -1010,7 +1006,7 @@ namespace Nikkud
                     // whatever gizra is stored with it.
                     if (compare == 0 || (pGizra == Gizra.Shalem && mAllShorashim[middle].Shoresh.Length == 3))
                     {
-                        flag = true;
+                        found = true;
 
                         Shoresh = mAllShorashim[middle];
                         break;
@@ -1022,7 +1018,7 @@ namespace Nikkud
                         compare = mAllShorashim[i].gizra.CompareTo(pGizra);
                         if (compare == 0)
                         {
-                            flag = true;
+                            found = true;
                             Shoresh = mAllShorashim[i];
                             break;
                         }
@@ -1034,7 +1030,7 @@ namespace Nikkud
                         compare = mAllShorashim[i].gizra.CompareTo(pGizra);
                         if (compare == 0)
                         {
-                            flag = true;
+                            found = true;
                             Shoresh = mAllShorashim[i];
                             break;
                         }
@@ -1059,7 +1055,7 @@ namespace Nikkud
         {
             List<Milla> founds = new List<Milla>();
             int start, middle, end;
-            bool flag = false;
+            bool found = false;
             int compare;
             end = mAllWords.Count;
             start = 0;
@@ -1068,7 +1064,7 @@ namespace Nikkud
 
             bool pIsKisur = false;
 
-            while (!flag && start < end)
+            while (!found && start < end)
             {
                 middle = (start + end) / 2;
 
@@ -1090,7 +1086,7 @@ namespace Nikkud
                     start = middle + 1;
                 else
                 {
-                    flag = true;
+                    found = true;
 
                     // A result counts as a shortening (Kisur) when the typed text is no longer
                     // than the stored word.
@@ -1151,13 +1147,13 @@ namespace Nikkud
         {
             List<Milla> synonyms = new List<Milla>();
             int start, middle, end;
-            bool flag = false;
+            bool found = false;
             int compare = 0;
             end = mAllWords.Count;
             start = 0;
 
             //find first or last practicly
-            while (!flag && start < end)
+            while (!found && start < end)
             {
                 middle = (start + end) / 2;
 
@@ -1170,7 +1166,7 @@ namespace Nikkud
                     start = middle + 1;
                 else
                 {
-                    flag = true;
+                    found = true;
                     synonyms.Add(new Noun(Word, mAllWords[middle].DottedWord, mAllWords[middle].LastUpdated));
 
                     // The first hit counts against pMaximumRows too. The neighbour scans stop when
@@ -1203,24 +1199,24 @@ namespace Nikkud
         {
             List<MishkalRecord> lMishkalim = new List<MishkalRecord>();
             int start, middle, end;
-            bool flag = false;
-            // Here start holds the high bound and end the low bound (both included), the reverse
-            // of the other searches. This relies on mAllMishkalim being sorted by undotted length.
-            end = 0;
-            start = mAllMishkalim.Count - 1;
-            while (!flag && end <= start)
+            bool found = false;
+            // Both bounds are included here. This relies on mAllMishkalim being sorted by
+            // undotted length.
+            start = 0;
+            end = mAllMishkalim.Count - 1;
+            while (!found && start <= end)
             {
 
                 middle = (start + end) / 2;
 
                 int compare = mAllMishkalim[middle].NotDotted.Length.CompareTo(pNum);
                 if (compare > 0)
-                    start = middle - 1;
+                    end = middle - 1;
                 else if (compare < 0)
-                    end = middle + 1;
+                    start = middle + 1;
                 else
                 {
-                    flag = true;
+                    found = true;
                     lMishkalim.Add(mAllMishkalim[middle]);
 
                     //search up for matching length
@@ -1244,9 +1240,8 @@ namespace Nikkud
             string notDottedDotMishkal;
             string dottedDotMishkal;
             string sWordInFrnt;
-            bool isKisur, IsChatufMatah;
+            bool isFit, IsChatufMatah;
             int counter;
-            int iPotOb;
             char cAtTav, cAtRoot;
 
             // Only patterns whose undotted length equals the word length can match letter by
@@ -1263,7 +1258,7 @@ namespace Nikkud
                     dottedDotMishkal = DMishkal.Dotted;
                     sWordInFrnt = "";
                     cAtRoot = '\0';
-                    isKisur = true;
+                    isFit = true;
                     IsChatufMatah = false;
 
 
@@ -1285,7 +1280,6 @@ namespace Nikkud
                         {
                             IsChatufMatah = true;
 
-                            iPotOb = DMishkal.NotDotted.IndexOf('ק') - 2;
                             if (DMishkal.NotDotted[1] == 'ת')
                             {
                                 // This rebuilds the pattern with the root placeholder moved before
@@ -1318,7 +1312,7 @@ namespace Nikkud
                             && !IsShoreshChar(notDottedDotMishkal[counter])
                             && !(DMishkal.Binyan == Binyan.Hitpael && IsChatufMatah && notDottedDotMishkal[counter] == pWord[(DMishkal.NotDotted.IndexOf('ק'))] && counter != 0 && counter != pWord.Length - 1)))
                         {
-                            isKisur = false;
+                            isFit = false;
                             break;
                         }
 
@@ -1330,7 +1324,7 @@ namespace Nikkud
                             sWordInFrnt += pWord[counter];
                     }
 
-                    if (isKisur)
+                    if (isFit)
                     {
                         // The root is stored with the non-final letter forms. A final-form last
                         // letter taken from the typed word is swapped for its regular form before
@@ -1453,7 +1447,7 @@ namespace Nikkud
             List<Pasuk> foundPasuk = new List<Pasuk>();
             Pasuk TPasuk = new Pasuk();
             TPasuk.Words = new List<TanachMilla>();
-            bool flag = false;
+            bool matched = false;
 
             for (int i = 0; i < pWords.Count; i++)
                 pWords[i] = Dot.WithoutDots(pWords[i]);
@@ -1465,7 +1459,7 @@ namespace Nikkud
                 if (Tanach[i].IsFitToWord(pWords[0]) || (Dot.IsMosheVechalev(pWords[0][0]) &&
                    Tanach[i].IsFitToWord(pWords[0].Substring(1))))
                 {
-                    flag = true;
+                    matched = true;
 
                     // The divine name is shown as typed rather than as the verse text.
                     if(Milla.IsShemHashem(Tanach[i].NotDotted,pWords[0]))
@@ -1493,12 +1487,12 @@ namespace Nikkud
                         }
                         else
                         {
-                            flag = false;
+                            matched = false;
                             break;
                         }
                     }
 
-                    if (flag)
+                    if (matched)
                     {
                         TPasuk.Location = GetMillaLocation(i);
                         foundPasuk.Add(TPasuk);
@@ -1573,12 +1567,12 @@ namespace Nikkud
         private bool IsExist(string pWord, string pWordDotted)
         {
             int start, middle = 0, end;
-            bool flag = false;
+            bool found = false;
             end = mAllWords.Count;
             start = 0;
 
             // An empty list holds no pair.
-            while (!flag && start < end)
+            while (!found && start < end)
             {
                 middle = (start + end) / 2;
                 int compare = mAllWords[middle].Word.CompareTo(pWord);
@@ -1609,19 +1603,19 @@ namespace Nikkud
                     }
                     else
                     {
-                        flag = true;
+                        found = true;
                         break;
                     }
                 }
             }
-            return flag;
+            return found;
         }
 
 
 
         public static bool IsShoreshChar(char pChar)
         {
-            return (1511 == pChar || 1496 == pChar || 1494 == pChar || 1512 == pChar);
+            return (A_ROOT == pChar || B_ROOT == pChar || C_ROOT == pChar || D_ROOT == pChar);
         }
 
 
@@ -1759,7 +1753,6 @@ namespace Nikkud
             char c_root = pWordToCheck[(pNotDotted.IndexOf('ק'))];
             string notDottedDotMishkalSikl = pDotted.Substring(0, 2) + ('ק').ToString() + 'ְ' + c_root + pDotted.Substring(5);
             string ifHitpaeldottedMishkal = pNotDotted[0] + ('ק').ToString() + c_root + pNotDotted.Substring(3);
-            int iPotOb = pNotDotted.IndexOf('ק') - 2;
 
             char ifHitpaelTav = pWordToCheck[pNotDotted.IndexOf('ת', 1)];
 
