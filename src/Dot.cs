@@ -11,7 +11,7 @@ namespace Nikkud
     /// </summary>
     static class Dot
     {
-        const char Sheva = '\u05B0', HatafSegol = '\u05B1', HatafPatah = '\u05B2', HatafQamats = '\u05B3', Hiriq = '\u05B4',
+        internal const char Sheva = '\u05B0', HatafSegol = '\u05B1', HatafPatah = '\u05B2', HatafQamats = '\u05B3', Hiriq = '\u05B4',
             Tsere = '\u05B5', Segol = '\u05B6', Patah = '\u05B7', Qamats = '\u05B8', Holam = '\u05B9', Qubbuts = '\u05BB',
             Dagesh = '\u05BC', ShinDot = '\u05C1', QamatsQatan = '\u05C7';
 

@@ -35,21 +35,21 @@ namespace Nikkud
             string raw = "";
             for (int p = 0; p < pWord.Length; p++)
             {
-                if (pWord[p] != 1474 && pWord[p] != 1473 && (pWord[p] != 1456 || p != pWord.Length - 1) && (pWord[p] != 1468 || pWord[p - 1] == 1493) && !char.IsPunctuation(pWord[p]))
+                if (pWord[p] != '\u05C2' && pWord[p] != Dot.ShinDot && (pWord[p] != Dot.Sheva || p != pWord.Length - 1) && (pWord[p] != Dot.Dagesh || pWord[p - 1] == 'ו') && !char.IsPunctuation(pWord[p]))
                     raw += pWord[p].ToString();
             }
             if (raw.Length < 5)
                 return false;
-            char lastDagesh = 'X';
+            char lastVowel = 'X';
             char vowel = 'X';
             int vowelLocation = 0;
-            int dageshLocation = 0;
+            int lastVowelLocation = 0;
             for (int i = raw.Length - 1; i >= 0; i--)
             {
                 if (Dot.IsNikkud(raw[i]))
                 {
-                    lastDagesh = raw[i];
-                    dageshLocation = i;
+                    lastVowel = raw[i];
+                    lastVowelLocation = i;
 
                     for (int j = i - 1; j >= 0; j--)
                     {
@@ -66,15 +66,15 @@ namespace Nikkud
                 if (vowel != 'X') { break; }
             }
             if (vowel == 'X') { return false; }
-            if (vowel == 1456) { return false; }
-            if (lastDagesh == 1463 && vowel == 1463 && Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
-            if (raw.Last() == 1463 && Dot.IsThroaty(raw[raw.Length - 2])) { return true; }
-            if ((vowel == 1462 || vowel == 1465 || vowel == 1461) && lastDagesh == 1463 && Dot.IsThroaty(raw[dageshLocation + 1]) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
-            if ((vowel == 1462 || vowel == 1465 || vowel == 1461) && lastDagesh == 1462 && (raw.Length <= dageshLocation + 1 || !"החע".Contains(raw[dageshLocation + 1])) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
-            if (vowel == 1464 && lastDagesh == 1462 && (raw.Length <= dageshLocation + 1 || !Dot.IsThroaty(raw[dageshLocation + 1])) && !Dot.IsThroaty(raw[dageshLocation - 1])) { return true; }
-            if (vowel == 1465 && raw.EndsWith("וּ")) { return true; }
-            if ((vowel == 1463 || vowel == 1464) && lastDagesh == 1460 && raw[dageshLocation - 1] == 'י') { return true; }
-            if (vowel == 1462 && raw.EndsWith("ִי")) { return true; }
+            if (vowel == Dot.Sheva) { return false; }
+            if (lastVowel == Dot.Patah && vowel == Dot.Patah && Dot.IsThroaty(raw[lastVowelLocation - 1])) { return true; }
+            if (raw.Last() == Dot.Patah && Dot.IsThroaty(raw[raw.Length - 2])) { return true; }
+            if ((vowel == Dot.Segol || vowel == Dot.Holam || vowel == Dot.Tsere) && lastVowel == Dot.Patah && Dot.IsThroaty(raw[lastVowelLocation + 1]) && !Dot.IsThroaty(raw[lastVowelLocation - 1])) { return true; }
+            if ((vowel == Dot.Segol || vowel == Dot.Holam || vowel == Dot.Tsere) && lastVowel == Dot.Segol && (raw.Length <= lastVowelLocation + 1 || !"החע".Contains(raw[lastVowelLocation + 1])) && !Dot.IsThroaty(raw[lastVowelLocation - 1])) { return true; }
+            if (vowel == Dot.Qamats && lastVowel == Dot.Segol && (raw.Length <= lastVowelLocation + 1 || !Dot.IsThroaty(raw[lastVowelLocation + 1])) && !Dot.IsThroaty(raw[lastVowelLocation - 1])) { return true; }
+            if (vowel == Dot.Holam && raw.EndsWith("וּ")) { return true; }
+            if ((vowel == Dot.Patah || vowel == Dot.Qamats) && lastVowel == Dot.Hiriq && raw[lastVowelLocation - 1] == 'י') { return true; }
+            if (vowel == Dot.Segol && raw.EndsWith("ִי")) { return true; }
             if (raw.EndsWith('ֵ'.ToString() + "הוּ")) { return true; }
             if (pWord.EndsWith('ֶ'.ToString() + "נּוּ") || pWord.EndsWith('ֶ'.ToString() + "נָּה")) { return true; }
             return false;
@@ -85,7 +85,7 @@ namespace Nikkud
             string result = string.Empty;
             foreach (char c in pWord)
             {
-                if (Dot.IsNikkud(c) || Dot.IsOt(c) || c == 1470)
+                if (Dot.IsNikkud(c) || Dot.IsOt(c) || c == '\u05BE')
                     result += c.ToString();
             }
             return result;
@@ -146,7 +146,7 @@ namespace Nikkud
 
                 for (int i = pWord.Length - 1; i >= 0; i--)
                 {
-                    if ((pWord[i] == 1468 || pWord[i] == 1465) && pWord[i - 1] == 1493)
+                    if ((pWord[i] == Dot.Dagesh || pWord[i] == Dot.Holam) && pWord[i - 1] == 'ו')
                     {
                         count--;
                         if (count == 0)
@@ -218,13 +218,13 @@ namespace Nikkud
 
                     if (count == 0)
                     {
-                        bool dontInsert = pWord[i + 2] == 1468 || (i < pWord.Length - 2 && pWord[i + 2] == 1470 && pWord.Substring(i, 2) != "ִי" && pWord.Substring(i, 2) != "וֹ" && pWord.Substring(i, 2) != "וּ" && pWord[i + 1] != 'א' && pWord[i + 1] != 'ה') || ((pWord[i + 2] == 1456 || (pWord[i + 1] == 1513 && pWord[i + 3] == 1456))
-                            && (pWord[i] == 1463 || pWord[i] == 1467 || pWord[i] == 1460 || pWord[i] == 1462));
+                        bool dontInsert = pWord[i + 2] == Dot.Dagesh || (i < pWord.Length - 2 && pWord[i + 2] == '\u05BE' && pWord.Substring(i, 2) != "ִי" && pWord.Substring(i, 2) != "וֹ" && pWord.Substring(i, 2) != "וּ" && pWord[i + 1] != 'א' && pWord[i + 1] != 'ה') || ((pWord[i + 2] == Dot.Sheva || (pWord[i + 1] == 'ש' && pWord[i + 3] == Dot.Sheva))
+                            && (pWord[i] == Dot.Patah || pWord[i] == Dot.Qubbuts || pWord[i] == Dot.Hiriq || pWord[i] == Dot.Segol));
 
 
-                        if (!dontInsert && (i != 1 || pWord[i] != 1468))
+                        if (!dontInsert && (i != 1 || pWord[i] != Dot.Dagesh))
                         {
-                            if ((pWord[i] == 1468 || pWord[i] == 1465) && pWord[i - 1] == 'ו')
+                            if ((pWord[i] == Dot.Dagesh || pWord[i] == Dot.Holam) && pWord[i - 1] == 'ו')
                                 pWord = pWord.Insert(i - 1, Meteg.ToString());
                             else
                                 pWord = pWord.Insert(i + 1, Meteg.ToString());
@@ -234,7 +234,7 @@ namespace Nikkud
                             count = 1;
                     }
                 }
-                else if (pWord[i] == 1456 || pWord[i] == 1457 || pWord[i] == 1458 || pWord[i] == 1459)
+                else if (pWord[i] == Dot.Sheva || pWord[i] == Dot.HatafSegol || pWord[i] == Dot.HatafPatah || pWord[i] == Dot.HatafQamats)
                 {
                     count = 1;
                 }
@@ -496,7 +496,7 @@ namespace Nikkud
                     if (Dot.IsTenua(currWord, i))
                         break;
 
-                    if (currWord[i] == 1456 || currWord[i] == 1457 || currWord[i] == 1458 || currWord[i] == 1459)
+                    if (currWord[i] == Dot.Sheva || currWord[i] == Dot.HatafSegol || currWord[i] == Dot.HatafPatah || currWord[i] == Dot.HatafQamats)
                         return false;
                 }
             }
