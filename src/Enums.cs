@@ -1,7 +1,5 @@
 namespace Nikkud
 {
-    #region Variant B
-
         /// <summary>
         /// Members are in the same order as Gizra, so a cast between the two by ordinal only holds
         /// while both lists stay aligned; Naa there sits where כפולים sits here.
@@ -92,10 +90,6 @@ namespace Nikkud
             Yifal, Yifel, Yifol
         }
 
-    #endregion
-
-    #region All together
-
         /// <summary>
         /// The default of this enum is Shalem, so a WordStruct that was never set reports Shalem.
         /// </summary>
@@ -143,6 +137,4 @@ namespace Nikkud
             Yahid, Yehida, 
             Rabbim, Rabbot
         }
-
-    #endregion
 }
