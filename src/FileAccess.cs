@@ -434,7 +434,7 @@ namespace Nikkud
         internal void MultiplyInitialsWithParentheses()
         {
             // This requires an open Word document, like the WD members below.
-            this.MyWordFile.MultipleWithParentheses();
+            this.MyWordFile.MultiplyWithParentheses();
         }
 
         internal bool WDIsTrackMode()

@@ -10,7 +10,7 @@ namespace Nikkud
     {
 
         private ApplicationClass WordApp = null;
-        private Document docs = null;
+        private Document doc = null;
         private Range _currRange = null;
         private string mFullName;
         private string mName;
@@ -18,7 +18,7 @@ namespace Nikkud
         /// StoryLength counts the mark that ends every Word story. Subtracting one gives the text
         /// length without that final character.
         /// </summary>
-        private int mTextLength { get { return docs.ActiveWindow.Selection.StoryLength - 1; } }
+        private int mTextLength { get { return doc.ActiveWindow.Selection.StoryLength - 1; } }
 
         public int TextLength
         {
@@ -26,11 +26,11 @@ namespace Nikkud
         }
         public int SelectionStart
         {
-            get { return docs.ActiveWindow.Selection.Start; }
+            get { return doc.ActiveWindow.Selection.Start; }
         }
         private int SelectionEnd
         {
-            get { return docs.ActiveWindow.Selection.End; }
+            get { return doc.ActiveWindow.Selection.End; }
         }
         public string FullName
         {
@@ -48,7 +48,7 @@ namespace Nikkud
         /// </summary>
         public string Text
         {
-            get { return docs.Range(0, mTextLength).Text.Replace('\r', '\n'); }
+            get { return doc.Range(0, mTextLength).Text.Replace('\r', '\n'); }
         }
 
         public bool IsOnTop
@@ -70,10 +70,10 @@ namespace Nikkud
         {
             object missingVal = System.Reflection.Missing.Value;
             this.WordApp = new ApplicationClass();
-            this.docs = this.WordApp.Documents.Add(ref missingVal, ref missingVal, ref missingVal, ref missingVal);
+            this.doc = this.WordApp.Documents.Add(ref missingVal, ref missingVal, ref missingVal, ref missingVal);
             this.WordApp.Visible = true;
             // Lines of the text end in '\n', paragraphs of Word in '\r'.
-            this.docs.ActiveWindow.Selection.Text = Text.Replace('\n', '\r');
+            this.doc.ActiveWindow.Selection.Text = Text.Replace('\n', '\r');
             SaveAs(FileName);
         }
 
@@ -87,7 +87,7 @@ namespace Nikkud
 
             try
             {
-                this.docs = this.WordApp.Documents.Open(ref filename, ref missingVal,
+                this.doc = this.WordApp.Documents.Open(ref filename, ref missingVal,
                     ref readOnly, ref missingVal, ref missingVal, ref missingVal,
                     ref missingVal, ref missingVal, ref missingVal, ref missingVal,
                     ref missingVal, ref isVisible, ref missingVal, ref missingVal,
@@ -105,14 +105,13 @@ namespace Nikkud
                 WordApp.ActiveWindow.Height = h;
                 WordApp.ActiveWindow.Left = 80;
             }
-            catch (Exception readE)
+            catch (Exception)
             {
-                string message = readE.Message;
                 // The exception is rethrown after the window is closed, or after Word is quit when
                 // the file did not open.
                 object endSession = WdSaveOptions.wdDoNotSaveChanges;
-                if (this.docs == null) ((_Application)this.WordApp).Quit(ref endSession, ref missingVal, ref missingVal);
-                else if (this.docs.ActiveWindow.Active) Close();
+                if (this.doc == null) ((_Application)this.WordApp).Quit(ref endSession, ref missingVal, ref missingVal);
+                else if (this.doc.ActiveWindow.Active) Close();
                 throw;
             }
         }
@@ -123,7 +122,7 @@ namespace Nikkud
 
         public void Save()
         {
-            docs.Save();
+            doc.Save();
         }
 
         /// <summary>
@@ -133,7 +132,7 @@ namespace Nikkud
         {
             object filename = FileName;
             object missingVal = System.Reflection.Missing.Value;
-            this.docs.SaveAs(ref filename, ref missingVal, ref missingVal, ref missingVal,
+            this.doc.SaveAs(ref filename, ref missingVal, ref missingVal, ref missingVal,
                 ref missingVal, ref missingVal, ref missingVal, ref missingVal,
                 ref missingVal, ref missingVal, ref missingVal, ref missingVal,
                 ref missingVal, ref missingVal, ref missingVal, ref missingVal);
@@ -149,7 +148,7 @@ namespace Nikkud
                 // Word quits when this is the only open document; otherwise only the active window
                 // closes. Changes are discarded either way.
                 if (this.WordApp.Documents.Count == 1)
-                    ((_Application)this.docs.Application).Quit(ref endSession, ref Missing, ref Missing);
+                    ((_Application)this.doc.Application).Quit(ref endSession, ref Missing, ref Missing);
                 else this.WordApp.ActiveWindow.Close(ref endSession, ref Missing);
             }
             catch (COMException) { }
@@ -157,9 +156,9 @@ namespace Nikkud
 
         public void DotCurrentWord(string pDottedWord)
         {            
-            this.docs.ActiveWindow.Selection.Text = pDottedWord;
+            this.doc.ActiveWindow.Selection.Text = pDottedWord;
             // Collapsing to the end keeps the next write from replacing the pointed word.
-            docs.ActiveWindow.Selection.Start = docs.ActiveWindow.Selection.End;
+            doc.ActiveWindow.Selection.Start = doc.ActiveWindow.Selection.End;
             
         }
 
@@ -167,14 +166,14 @@ namespace Nikkud
         {
             try
             {
-                docs.ActiveWindow.SetFocus();
+                doc.ActiveWindow.SetFocus();
             }
             catch (COMException) { }
         }
 
         public void DeselectAll()
         {
-            docs.ActiveWindow.Selection.End = docs.ActiveWindow.Selection.Start;
+            doc.ActiveWindow.Selection.End = doc.ActiveWindow.Selection.Start;
         }
 
         public void MultiplyWithHighlight()
@@ -191,50 +190,50 @@ namespace Nikkud
             // The sequence turns the selected text into text/text. The copy keeps its original
             // formatting.
             Highlight();
-            docs.ActiveWindow.Selection.Copy();
+            doc.ActiveWindow.Selection.Copy();
             // Moving right with a selection collapses it to its end, so the slash is typed after
             // the selection.
-            docs.ActiveWindow.Selection.MoveRight(ref WdUnit, ref moveNum, ref Missing);
-            docs.ActiveWindow.Selection.TypeText("/");
+            doc.ActiveWindow.Selection.MoveRight(ref WdUnit, ref moveNum, ref Missing);
+            doc.ActiveWindow.Selection.TypeText("/");
            
-            docs.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
-            docs.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveNum, ref Missing);
+            doc.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
+            doc.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveNum, ref Missing);
                 
-            docs.ActiveWindow.Selection.TypeBackspace(); 
+            doc.ActiveWindow.Selection.TypeBackspace(); 
 
-            docs.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveToRetry, ref Missing);
+            doc.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveToRetry, ref Missing);
 
         }
 
         public void Highlight()
         {
-            this.docs.ActiveWindow.Selection.Range.HighlightColorIndex = WdColorIndex.wdYellow;
+            this.doc.ActiveWindow.Selection.Range.HighlightColorIndex = WdColorIndex.wdYellow;
         }
 
         public char CharInPos(int pPos)
         {
            // Word's Characters collection is 1-based, so a 0-based offset pPos is read at index
            // pPos+1. Only the first char of that character's text is returned.
-           return this.docs.ActiveWindow.Document.Characters[pPos+1].Text[0];
+           return this.doc.ActiveWindow.Document.Characters[pPos+1].Text[0];
         }
 
         public void Select(int pStart, int pEnd)
         {
             object showScroll = true;
-            docs.ActiveWindow.Selection.SetRange(pStart, pEnd);
-            docs.ActiveWindow.ScrollIntoView(docs.ActiveWindow.Selection.Range, ref showScroll);
+            doc.ActiveWindow.Selection.SetRange(pStart, pEnd);
+            doc.ActiveWindow.ScrollIntoView(doc.ActiveWindow.Selection.Range, ref showScroll);
         }
 
         public void Cancel()
         {
             // Undo(1) reverts one action only.
-            docs.Undo(1);
+            doc.Undo(1);
         }
 
         private string NextCharsFootnote(int pLength)
         {
             String footnotes = string.Empty;
-            foreach (Footnote fn in docs.ActiveWindow.Selection.Footnotes)
+            foreach (Footnote fn in doc.ActiveWindow.Selection.Footnotes)
             {
                 footnotes += "☺ " + fn.Range.Text + '\r';
                 // Each footnote adds "☺ " + its text + '\r'. Collecting stops once the joined text
@@ -252,11 +251,10 @@ namespace Nikkud
         {
             String ans = null;
             int textLength = mTextLength;
-            int start = this.docs.ActiveWindow.Selection.Start;
-            Range neightbourText = null;
+            int start = this.doc.ActiveWindow.Selection.Start;
             // When a second pane exists and its selection is active, the text is read from the
             // footnotes instead of the main story.
-            if (this.docs.ActiveWindow.Panes.Count > 1 && this.docs.ActiveWindow.Panes[2].Selection.Active)
+            if (this.doc.ActiveWindow.Panes.Count > 1 && this.doc.ActiveWindow.Panes[2].Selection.Active)
             {
                 ans = NextCharsFootnote(pLength);
             }
@@ -265,23 +263,22 @@ namespace Nikkud
                 if (textLength - start > pLength)
                 {
                     int addition = pLength;
-                    this._currRange = this.docs.ActiveWindow.Document.Range(start, start + addition);
+                    this._currRange = this.doc.ActiveWindow.Document.Range(start, start + addition);
                     // A range whose Text comes back null is widened by pLength at a time until
                     // Word returns text.
                     while (_currRange.Text == null)
                     {
                         addition += pLength;
-                        this._currRange = this.docs.ActiveWindow.Document.Range(start, start + addition);
+                        this._currRange = this.doc.ActiveWindow.Document.Range(start, start + addition);
                     }
                 }
                 else
                 {
                     // Near the end of the story the range runs to the end of the text instead of
                     // start+pLength.
-                    this._currRange = this.docs.ActiveWindow.Document.Range(start, textLength);
+                    this._currRange = this.doc.ActiveWindow.Document.Range(start, textLength);
                 }
                 ans = this._currRange.Text;
-                if (neightbourText != null) ans += neightbourText.Text;
                 // Callers get an empty string rather than null.
                 if (ans == null) ans = string.Empty;
             }
@@ -291,7 +288,7 @@ namespace Nikkud
 
 
 
-        internal void MultipleWithParentheses()
+        internal void MultiplyWithParentheses()
         {
             object WdUnit = WdUnits.wdCharacter;
             //get number of characters to move...
@@ -302,15 +299,15 @@ namespace Nikkud
             object times = colored;
             object Missing = System.Reflection.Missing.Value;
             //copy to clipboard
-            docs.ActiveWindow.Selection.Copy();
+            doc.ActiveWindow.Selection.Copy();
             // Moving left collapses the selection to its start, so "(" goes in front of the text.
-            docs.ActiveWindow.Selection.MoveLeft(ref WdUnit, ref moveNum, ref Missing);
-            docs.ActiveWindow.Selection.TypeText("(");
+            doc.ActiveWindow.Selection.MoveLeft(ref WdUnit, ref moveNum, ref Missing);
+            doc.ActiveWindow.Selection.TypeText("(");
             // paste after the characters and then bind the words together 
-            docs.ActiveWindow.Selection.MoveRight(ref WdUnit, ref times, ref Missing);
+            doc.ActiveWindow.Selection.MoveRight(ref WdUnit, ref times, ref Missing);
            
-            docs.ActiveWindow.Selection.TypeText(") ");
-            docs.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
+            doc.ActiveWindow.Selection.TypeText(") ");
+            doc.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
 
             // Three characters were inserted: "(", ")" and the space. With the text at 10–14, the
             // pasted copy lies at 17–21.
@@ -323,7 +320,7 @@ namespace Nikkud
              
             try
             {
-                return docs.Application.ActiveDocument.TrackRevisions;
+                return doc.Application.ActiveDocument.TrackRevisions;
             }
             catch
             {
@@ -333,13 +330,13 @@ namespace Nikkud
 
         internal void ColorSelectedWord()
         {
-            docs.ActiveWindow.Selection.Range.Shading.BackgroundPatternColor = WdColor.wdColorLavender;
+            doc.ActiveWindow.Selection.Range.Shading.BackgroundPatternColor = WdColor.wdColorLavender;
         }
 
         internal void RemoveColor(int pStart,int pLength)
         {
             // wdColorAutomatic clears the lavender shading set by ColorSelectedWord.
-            docs.ActiveWindow.Document.Range(pStart,pStart+pLength).Shading.BackgroundPatternColor= WdColor.wdColorAutomatic;
+            doc.ActiveWindow.Document.Range(pStart,pStart+pLength).Shading.BackgroundPatternColor= WdColor.wdColorAutomatic;
         }
 
         public bool IsNextWordBold(int pLengthBeforeWord)
@@ -368,7 +365,7 @@ namespace Nikkud
             object CharsToMoveNum = CharsToMove;
             object Missing = System.Reflection.Missing.Value;
 
-            this.docs.ActiveWindow.Selection.MoveRight(ref WdUnit, ref CharsToMoveNum, ref Missing);
+            this.doc.ActiveWindow.Selection.MoveRight(ref WdUnit, ref CharsToMoveNum, ref Missing);
         }
     }
 }
