@@ -174,8 +174,8 @@ namespace Nikkud
 
                     if (arr != null && arr.GetLength(0) > 0)
                     {
-                        var startCell = (Microsoft.Office.Interop.Excel.Range)sheet.Cells[1, 1];
-                        var endCell = (Microsoft.Office.Interop.Excel.Range)sheet.Cells[arr.GetLength(0), arr.GetLength(1)];
+                        var startCell = sheet.Cells[1, 1];
+                        var endCell = sheet.Cells[arr.GetLength(0), arr.GetLength(1)];
                         Microsoft.Office.Interop.Excel.Range writeRange = sheet[startCell, endCell];
                         // The whole table is written in a single assignment rather than cell by
                         // cell, because every interop call crosses processes. The column order
@@ -244,15 +244,15 @@ namespace Nikkud
 
                 foreach (_Worksheet sheet in workbook.Sheets)
                 {
-                    Microsoft.Office.Interop.Excel.Range currentFind = sheet.UsedRange;
-                    int rows = currentFind.Rows.Count;
+                    Microsoft.Office.Interop.Excel.Range usedRange = sheet.UsedRange;
+                    int rows = usedRange.Rows.Count;
 
                     // Value2 of a multi-cell range comes back as a 1-based object[rows, cols],
                     // which is why every loop below runs i from 1 to rows and reads columns 1..n.
                     // A sheet whose used range is a single cell returns a scalar instead, and this
                     // cast then throws into the outer catch. An empty sheet (an empty list saved)
                     // gives null: no rows.
-                    Array myvalues = (System.Array)currentFind.Cells.Value2;
+                    Array myvalues = (System.Array)usedRange.Cells.Value2;
                     if (myvalues == null)
                     {
                         myvalues = new object[0, 0];
@@ -306,13 +306,13 @@ namespace Nikkud
 
                             for (int i = 1; i <= rows; i++)
                             {
-                                ShoreshRecord ac = new ShoreshRecord();
-                                ac.ID = Convert.ToInt32(myvalues.GetValue(i, 1));
-                                ac.Shoresh = myvalues.GetValue(i, 2).ToString();
-                                ac.gizra = (Gizra)Convert.ToInt32(myvalues.GetValue(i, 3));
-                                ac.InvalidBinyans = Tesura.NumbersToBinyanim(myvalues.GetValue(i, 4));
-                                ac.LastUpdated = dateFormatter.SetDate(myvalues.GetValue(i, 5).ToString());
-                                ac.ActiveBinyans = new List<ActiveBinyanOfShoresh>();
+                                ShoreshRecord shoresh = new ShoreshRecord();
+                                shoresh.ID = Convert.ToInt32(myvalues.GetValue(i, 1));
+                                shoresh.Shoresh = myvalues.GetValue(i, 2).ToString();
+                                shoresh.gizra = (Gizra)Convert.ToInt32(myvalues.GetValue(i, 3));
+                                shoresh.InvalidBinyans = Tesura.NumbersToBinyanim(myvalues.GetValue(i, 4));
+                                shoresh.LastUpdated = dateFormatter.SetDate(myvalues.GetValue(i, 5).ToString());
+                                shoresh.ActiveBinyans = new List<ActiveBinyanOfShoresh>();
 
                                 // Older files have only five Shorashim columns. The active
                                 // binyanim column is read only when a sixth column exists,
@@ -322,10 +322,10 @@ namespace Nikkud
                                 {
                                     var activeBinyans = Tesura.NumbersToBinyanim(myvalues.GetValue(i, 6));
                                     for (int j = 0; j < activeBinyans.Count; j++)
-                                        ac.ActiveBinyans.Add(new ActiveBinyanOfShoresh(activeBinyans[j], j));
+                                        shoresh.ActiveBinyans.Add(new ActiveBinyanOfShoresh(activeBinyans[j], j));
                                 }
 
-                                dat.AllShorashim.Add(ac);
+                                dat.AllShorashim.Add(shoresh);
                             }
 
                             ShoreshComparer sc = new ShoreshComparer();
@@ -346,8 +346,8 @@ namespace Nikkud
                                 Gizra gizra = (Gizra)Convert.ToInt32((myvalues.GetValue(i, 7)));
                                 Guf mussa = (Guf)Convert.ToInt32((myvalues.GetValue(i, 8)));
                                 DateTime dateTime = dateFormatter.SetDate(myvalues.GetValue(i, 9).ToString());
-                                var x = new MishkalRecord(id, nonDotted, dotted, zeman, binyan, guf, gizra, mussa, dateTime);
-                                dat.AllMishkalim.Add(x);
+                                var mishkal = new MishkalRecord(id, nonDotted, dotted, zeman, binyan, guf, gizra, mussa, dateTime);
+                                dat.AllMishkalim.Add(mishkal);
                             }
 
                             MishkalComparer mcc = new MishkalComparer();
@@ -499,7 +499,7 @@ namespace Nikkud
                             break;
                     }
 
-                    Marshal.FinalReleaseComObject(currentFind);
+                    Marshal.FinalReleaseComObject(usedRange);
                     Marshal.FinalReleaseComObject(sheet);
 
                 }

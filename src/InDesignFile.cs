@@ -9,9 +9,9 @@ namespace Nikkud
     {
         InDesign.Document doc;
         InDesign.Application app;
-        InDesign.Story str;
+        InDesign.Story story;
 
-        public int TextLength { get { return str.Contents.Length; } }
+        public int TextLength { get { return story.Contents.Length; } }
         /// <summary>
         /// InDesign's Index is 1-based; subtracting 1 gives a 0-based offset into Contents, as used
         /// by Substring in NextChars.
@@ -28,10 +28,10 @@ namespace Nikkud
         public void Open(string pFullName = null)
         {
             // Initialize application.
-            Type un = Type.GetTypeFromProgID("InDesign.Application");
+            Type appType = Type.GetTypeFromProgID("InDesign.Application");
             try
             {
-                app = (InDesign.Application)Activator.CreateInstance(un);
+                app = (InDesign.Application)Activator.CreateInstance(appType);
             }
             catch (Exception ex)
             {
@@ -61,11 +61,11 @@ namespace Nikkud
             // Initialize Story.
             try
             {
-                str = doc.Selection(1).ParentStory;
+                story = doc.Selection(1).ParentStory;
             }
             catch (Exception ex) { throw new Exception("לא נבחר טקסט/תיבת טקסט באינדיזיין.", ex); }
 
-            var words = str.Words;
+            var words = story.Words;
             int cursor = doc.Selection(1).Index - 1;
             // Words is a 1-based COM collection, so i runs from 1 to Count inclusive. The first
             // word starting after the cursor becomes current; if none does, the previous value is
@@ -90,24 +90,24 @@ namespace Nikkud
 
         internal void DotWord(string pDottedWord)
         {
-            str.Words[_selectedWordIndex].Contents = pDottedWord;
+            story.Words[_selectedWordIndex].Contents = pDottedWord;
         }
 
         internal string NextChars(int pLength)
         {
           // Reads from the InDesign selection, not the current word index; throws if fewer than
           // pLength characters remain.
-          return str.Contents.Substring(SelectionStart, pLength);
+          return story.Contents.Substring(SelectionStart, pLength);
         }
 
         internal string[] NextWords()
         {
             // At the final word there is no following word, so the second entry is an empty
             // string.
-            if (_selectedWordIndex + 1 <= str.Words.Count)
-                return new string[] { str.Words[_selectedWordIndex].Contents, str.Words[_selectedWordIndex + 1].Contents };
+            if (_selectedWordIndex + 1 <= story.Words.Count)
+                return new string[] { story.Words[_selectedWordIndex].Contents, story.Words[_selectedWordIndex + 1].Contents };
             else
-                return new string[] { str.Words[_selectedWordIndex].Contents, string.Empty };
+                return new string[] { story.Words[_selectedWordIndex].Contents, string.Empty };
         }
 
         internal void Cancel()
@@ -139,13 +139,13 @@ namespace Nikkud
         {
             // True once the index has moved one past the last word; the other members index Words
             // directly, so check this before calling them.
-            return str.Words.Count < _selectedWordIndex;
+            return story.Words.Count < _selectedWordIndex;
         }
 
       internal void SelectCurrentWord()
       {
         // The cast goes through dynamic rather than a direct cast on the COM item.
-        InDesign.Word word = (str.Words[_selectedWordIndex] as dynamic); // Only dynamic!!
+        InDesign.Word word = (story.Words[_selectedWordIndex] as dynamic); // Only dynamic!!
         word.Select(InDesign.idSelectionOptions.idReplaceWith);
       }
   }

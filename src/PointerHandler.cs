@@ -49,15 +49,15 @@ namespace Nikkud
 
         internal void ShowOptions()
         {
-            PointerPropsUi ppp = new PointerPropsUi(_pointerDistance, _pointerColor);
-            DialogResult result = ppp.ShowDialog();
+            PointerPropsUi options = new PointerPropsUi(_pointerDistance, _pointerColor);
+            DialogResult result = options.ShowDialog();
             // Settings change only on OK. Closing the dialog any other way keeps the old values.
             if (result == DialogResult.OK)
             {
-                _pointerColor = ppp.PointerColor;
-                _pointerDistance = ppp.PointerDistance;
+                _pointerColor = options.PointerColor;
+                _pointerDistance = options.PointerDistance;
             }
-            ppp.Dispose();
+            options.Dispose();
         }
     }
 
@@ -103,10 +103,9 @@ namespace Nikkud
         }
 
         /// <summary>
-        /// Despite its name, this handler is wired to btnColor. button1 only closes the dialog with
-        /// OK.
+        /// button1 only closes the dialog with OK.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnColor_Click(object sender, EventArgs e)
         {
             DialogResult result = colorDialog1.ShowDialog();
             if (result == DialogResult.OK)
@@ -170,7 +169,7 @@ namespace Nikkud
             this.btnColor.Size = new System.Drawing.Size(78, 27);
             this.btnColor.TabIndex = 3;
             this.btnColor.UseVisualStyleBackColor = false;
-            this.btnColor.Click += new System.EventHandler(this.button1_Click);
+            this.btnColor.Click += new System.EventHandler(this.btnColor_Click);
             // 
             // button1
             // 
