@@ -10,7 +10,7 @@ namespace Nikkud
 {
     /// <summary>
     /// The main window: the text box, the word box and the options of the current word, with one
-    /// control for each job of the program.
+    /// control for each command of the program.
     /// </summary>
     public class Form1 : Form
     {
@@ -64,13 +64,13 @@ namespace Nikkud
         #region Methods
 
         /// <summary>
-        /// Runs a job; an error it meets is shown to the user and the window goes on.
+        /// Runs a command; an error it meets is shown to the user and the window goes on.
         /// </summary>
-        private void Run(Action pJob)
+        private void Run(Action pCommand)
         {
             try
             {
-                pJob();
+                pCommand();
             }
             catch (Exception ex)
             {
@@ -92,7 +92,7 @@ namespace Nikkud
                         break;
                     case Install.PermissionLevel.DatePassed:
                         Messager.Show(3);
-                        EnableJobs(false);
+                        EnableCommands(false);
                         break;
                     case Install.PermissionLevel.TempReadWrite:
                         Messager.Show(4, Install.DaysToTmpProgram().ToString());
@@ -109,7 +109,7 @@ namespace Nikkud
         /// <summary>
         /// With the trial over only Activate, and the word box to type the key in, stay enabled.
         /// </summary>
-        private void EnableJobs(bool pEnable)
+        private void EnableCommands(bool pEnable)
         {
             foreach (ToolStripItem item in menu.Items)
                 item.Enabled = pEnable || item == licenceMenu;
@@ -124,7 +124,7 @@ namespace Nikkud
             if (wordBox.Text.Trim() != string.Empty && new Install(wordBox.Text.Trim()).InstallProgram())
             {
                 Messager.Show(6);
-                EnableJobs(true);
+                EnableCommands(true);
             }
             else
                 Messager.Show(5, Install.GetEncriptedComputerName());
@@ -538,12 +538,12 @@ namespace Nikkud
             base.Dispose(disposing);
         }
 
-        private ToolStripMenuItem AddItem(ToolStripMenuItem pMenu, string pName, string pText, Action pJob, Keys pKeys = Keys.None)
+        private ToolStripMenuItem AddItem(ToolStripMenuItem pMenu, string pName, string pText, Action pCommand, Keys pKeys = Keys.None)
         {
             ToolStripMenuItem item = new ToolStripMenuItem(pText);
             item.Name = pName;
             item.ShortcutKeys = pKeys;
-            item.Click += (sender, e) => Run(pJob);
+            item.Click += (sender, e) => Run(pCommand);
             pMenu.DropDownItems.Add(item);
             return item;
         }

@@ -9,7 +9,7 @@ using Xunit;
 namespace Nikkud.Tests
 {
     /// <summary>
-    /// The jobs of the main window, done through its own menu items, buttons and boxes.
+    /// The commands of the main window, done through its own menu items, buttons and boxes.
     /// </summary>
     public class WindowTests : IDisposable
     {
@@ -23,7 +23,7 @@ namespace Nikkud.Tests
         public WindowTests()
         {
             TestEnvironment.Start();
-            // Plays the user at every modal box a job opens: answers it and keeps its text.
+            // Plays the user at every modal box a command opens: answers it and keeps its text.
             mTimer.Interval = 20;
             mTimer.Tick += (sender, e) =>
             {
