@@ -15,7 +15,7 @@ namespace Nikkud {
 		/// was peeled yet. pMaxResults is a budget that every step decrements, so later sources
 		/// only fill what earlier ones left.
 		/// </summary>
-		private List<Milla> FindwordsByOrder(string pWord, bool IsEndsWithComma, bool pOnePrefixKind, int pMaxResults, char pFirstLetter) {
+		private List<Milla> FindwordsByOrder(string pWord, bool IsEndsWithGeresh, bool pOnePrefixKind, int pMaxResults, char pFirstLetter) {
 			List<Milla> FoundedWords = new List<Milla>();
             List<Milla> initialWords = new List<Milla>();
             List<Milla> FoundedInitialWords;
@@ -31,7 +31,7 @@ namespace Nikkud {
 			// Lookups for the whole word including the peeled prefix are held apart in
 			// initialWords and appended unchanged at the end, so the prefix is never added to them
 			// again.
-			if (pFirstLetter != '0' && IsEndsWithComma && pMaxResults > 0) {
+			if (pFirstLetter != '0' && IsEndsWithGeresh && pMaxResults > 0) {
 				initialWords = MyDataBase.SortedFindWordForInitials(pFirstLetter + pWord, pMaxResults);
 				if (initialWords.Count > 0) {
 					pMaxResults -= initialWords.Count;
@@ -39,7 +39,7 @@ namespace Nikkud {
 			}
 			// Skipped when the word will be split into a prefix below, so the same stem is not
 			// fetched twice.
-			if (IsEndsWithComma && !((pWord.Length > 2 || (IsEndsWithComma && pWord.Length > 1)) && Dot.IsMosheVechalev(pWord[0]) && (pFirstLetter == '0' || pWord[0] != pFirstLetter) && pMaxResults > 0))
+			if (IsEndsWithGeresh && !((pWord.Length > 2 || (IsEndsWithGeresh && pWord.Length > 1)) && Dot.IsMosheVechalev(pWord[0]) && (pFirstLetter == '0' || pWord[0] != pFirstLetter) && pMaxResults > 0))
 				FoundedInitialWords = MyDataBase.SortedFindWordForInitials(pWord, pMaxResults);
 			if (FoundedInitialWords.Count > 0) {
 				FoundedWords.AddRange(FoundedInitialWords);
@@ -54,9 +54,9 @@ namespace Nikkud {
 			}
 			// Peels a leading prefix letter and recurses on the rest, but not when it equals the
 			// letter just peeled, so one letter is not stacked on itself. The stem must keep two
-			// letters, or one when IsEndsWithComma is set.
-			if ((pWord.Length > 2 || (IsEndsWithComma && pWord.Length > 1)) && Dot.IsMosheVechalev(pWord[0]) && (pFirstLetter == '0' || pWord[0] != pFirstLetter) && pMaxResults > 0) {
-				FoundedInitialWords = FindwordsByOrder(pWord.Substring(1), IsEndsWithComma, pOnePrefixKind, pMaxResults, pWord[0]);
+			// letters, or one when IsEndsWithGeresh is set.
+			if ((pWord.Length > 2 || (IsEndsWithGeresh && pWord.Length > 1)) && Dot.IsMosheVechalev(pWord[0]) && (pFirstLetter == '0' || pWord[0] != pFirstLetter) && pMaxResults > 0) {
+				FoundedInitialWords = FindwordsByOrder(pWord.Substring(1), IsEndsWithGeresh, pOnePrefixKind, pMaxResults, pWord[0]);
 				if (FoundedInitialWords.Count > 0) {
 					FoundedWords.AddRange(FoundedInitialWords);
 					pMaxResults -= FoundedInitialWords.Count;
@@ -94,7 +94,7 @@ namespace Nikkud {
 						if (FoundedWords[i].Tehiliyot.Length > 0 && RetWords[j].Known == true)
 							continue;
 						if (FoundedWords[i].Kind == Sug.Shem) {
-							FoundedInitialWords.Add(new Noun(pFirstLetter + Word, RetWords[j].Word, FoundedWords[i].OriginalNotDotted, FoundedWords[i].OriginalDotted, FoundedWords[i].LastUpdated, IsEndsWithComma, FoundedWords[i].Shiyuch, FoundedWords[i].BgdKftWithoutDagesh, FoundedWords[i].Known || RetWords[j].Known));
+							FoundedInitialWords.Add(new Noun(pFirstLetter + Word, RetWords[j].Word, FoundedWords[i].OriginalNotDotted, FoundedWords[i].OriginalDotted, FoundedWords[i].LastUpdated, IsEndsWithGeresh, FoundedWords[i].Shiyuch, FoundedWords[i].BgdKftWithoutDagesh, FoundedWords[i].Known || RetWords[j].Known));
 						} else if (FoundedWords[i].Kind == Nikkud.Sug.Poal) {
 							Poal TmpPoal = (Poal)FoundedWords[i];
 							FoundedInitialWords.Add(new Poal(TmpPoal.Gizra, TmpPoal.Shoresh, TmpPoal.MishkalNo, pFirstLetter + Word, RetWords[j].Word, FoundedWords[i].OriginalNotDotted, FoundedWords[i].OriginalDotted, TmpPoal.Zeman, TmpPoal.Binyan, TmpPoal.Guf, TmpPoal.Mussa, TmpPoal.BgdKftWithoutDagesh, TmpPoal.Known || RetWords[j].Known, TmpPoal.LastUpdated, TmpPoal.LastUpdatedSecond, TmpPoal.PreviousMilla));
