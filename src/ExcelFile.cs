@@ -15,8 +15,7 @@ namespace Nikkud
         {
             // The path is relative to the current directory, not to the executable, so it changes
             // if the working directory is changed.
-            string fileName = Directory.GetCurrentDirectory() + "\\" + GetShortFileName();
-            return fileName;
+            return Directory.GetCurrentDirectory() + "\\" + GetShortFileName();
         }
 
         static string GetShortFileName()

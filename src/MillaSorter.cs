@@ -42,22 +42,19 @@ namespace Nikkud
         {
             // The previous word counts as "מה" only if its base letters are exactly those and its
             // base vowelled form ends in patah followed by he.
-            var result = (_prevMilla != null && _prevMilla.OriginalNotDotted == "מה" && _prevMilla.OriginalDotted.EndsWith("ַה"));
-            return result;
+            return (_prevMilla != null && _prevMilla.OriginalNotDotted == "מה" && _prevMilla.OriginalDotted.EndsWith("ַה"));
         }
 
         public static bool IsLastWordEndsWithOpenHavara()
         {
-            var result = (PrevMilla != null && Dot.EndsWithOpenHavara(PrevMilla.Dotted));
-            return result;
+            return (PrevMilla != null && Dot.EndsWithOpenHavara(PrevMilla.Dotted));
         }
 
         public static bool IsLastWordEndsWithSegolKamas()
         {
             // The current vowelled form is tested for qamatz-he, while the base form is tested for
             // a final qamatz or segol-he.
-            var result = (PrevMilla != null ? (PrevMilla.Dotted.EndsWith("ָה") || PrevMilla.OriginalDotted.EndsWith("ָ") || PrevMilla.OriginalDotted.EndsWith("ֶה")) : false);
-            return result;
+            return (PrevMilla != null ? (PrevMilla.Dotted.EndsWith("ָה") || PrevMilla.OriginalDotted.EndsWith("ָ") || PrevMilla.OriginalDotted.EndsWith("ֶה")) : false);
         }
 
         public static void AddPreviousMilla(Milla pMilla)

@@ -86,8 +86,7 @@ namespace Nikkud {
 		/// prefixes are recomputed, not copied.
 		/// </summary>
 		public override Milla Shichpul() {
-			Noun Ret = new Noun(NotDotted, Dotted, OriginalNotDotted, OriginalDotted, LastUpdated, Shiyuch == שיוך.Kisur, Shiyuch, BgdKftWithoutDagesh, Known);
-			return Ret;
+			return new Noun(NotDotted, Dotted, OriginalNotDotted, OriginalDotted, LastUpdated, Shiyuch == שיוך.Kisur, Shiyuch, BgdKftWithoutDagesh, Known);
 		}
 	}
 }

@@ -18,10 +18,7 @@ namespace Nikkud
                 if (y.NotDotted == null)
                     return 1;
                 else
-                {
-                    int retval = x.NotDotted.Length.CompareTo(y.NotDotted.Length);
-                    return retval;
-                }
+                    return x.NotDotted.Length.CompareTo(y.NotDotted.Length);
             }
         }
     }
