@@ -180,11 +180,10 @@ namespace Nikkud
         {
 
             object WdUnit = WdUnits.wdCharacter;
-            object WdUnit2 = WdUnits.wdWord;
+            object WdWordUnit = WdUnits.wdWord;
 
             object moveNum = 1;
             object moveToRetry = 2;
-            object backupTo = 3;
             object Missing = System.Reflection.Missing.Value;
 
             // The sequence turns the selected text into text/text. The copy keeps its original
@@ -197,11 +196,11 @@ namespace Nikkud
             doc.ActiveWindow.Selection.TypeText("/");
            
             doc.ActiveWindow.Selection.PasteAndFormat(WdRecoveryType.wdFormatOriginalFormatting);
-            doc.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveNum, ref Missing);
+            doc.ActiveWindow.Selection.MoveLeft(ref WdWordUnit, ref moveNum, ref Missing);
                 
             doc.ActiveWindow.Selection.TypeBackspace(); 
 
-            doc.ActiveWindow.Selection.MoveLeft(ref WdUnit2, ref moveToRetry, ref Missing);
+            doc.ActiveWindow.Selection.MoveLeft(ref WdWordUnit, ref moveToRetry, ref Missing);
 
         }
 
