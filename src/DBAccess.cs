@@ -536,15 +536,13 @@ namespace Nikkud
 
         public static string GetNowDate(DateTime Date)
         {
-            DateTime פ_תאריך = Date;
-
             HebrewCalendar Heb = new HebrewCalendar();
-            string sYear = Heb.GetYear(פ_תאריך).ToString();
-            string sMonth = Heb.GetMonth(פ_תאריך).ToString();
-            string sDay = Heb.GetDayOfMonth(פ_תאריך).ToString();
+            string sYear = Heb.GetYear(Date).ToString();
+            string sMonth = Heb.GetMonth(Date).ToString();
+            string sDay = Heb.GetDayOfMonth(Date).ToString();
             // The format is year,month,day,hour,minute,second, with the date in the Hebrew
             // calendar and the time unpadded. SetDate parses this form.
-            string D = sYear + ',' + sMonth + ',' + sDay + ',' + פ_תאריך.Hour + ',' + פ_תאריך.Minute + ',' + פ_תאריך.Second;
+            string D = sYear + ',' + sMonth + ',' + sDay + ',' + Date.Hour + ',' + Date.Minute + ',' + Date.Second;
             return D;
         }
 

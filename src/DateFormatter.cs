@@ -14,12 +14,11 @@ namespace Nikkud
                 return string.Empty;
             }
 
-            DateTime ADate = Date;
             HebrewCalendar HCalendar = new HebrewCalendar();
-            string HYear = HCalendar.GetYear(ADate).ToString();
-            string HMonth = HCalendar.GetMonth(ADate).ToString();
-            string HDay = HCalendar.GetDayOfMonth(ADate).ToString();
-            string HTime = HYear + "," + HMonth + "," + HDay + "," + ADate.Hour.ToString() + "," + ADate.Minute.ToString() + "," + ADate.Second.ToString();
+            string HYear = HCalendar.GetYear(Date).ToString();
+            string HMonth = HCalendar.GetMonth(Date).ToString();
+            string HDay = HCalendar.GetDayOfMonth(Date).ToString();
+            string HTime = HYear + "," + HMonth + "," + HDay + "," + Date.Hour.ToString() + "," + Date.Minute.ToString() + "," + Date.Second.ToString();
 
             return HTime;
         }
@@ -30,11 +29,10 @@ namespace Nikkud
             {
                 return 0L;
             }
-            DateTime ADate = פ_תאריך;
             HebrewCalendar HCalendar = new HebrewCalendar();
-            int HYear = HCalendar.GetYear(ADate);
-            int HMonth = HCalendar.GetMonth(ADate);
-            int HDay = HCalendar.GetDayOfMonth(ADate);
+            int HYear = HCalendar.GetYear(פ_תאריך);
+            int HMonth = HCalendar.GetMonth(פ_תאריך);
+            int HDay = HCalendar.GetDayOfMonth(פ_תאריך);
             // Packs digits as YYYYMMDDhhmmss in base 10, e.g. Hebrew 5784, month 7, day 15,
             // 13:05:09 gives 57840715130509; the long suffix on the year factor keeps the sum in
             // 64 bits.
@@ -42,9 +40,9 @@ namespace Nikkud
             HYear * 10000000000L +
             HMonth * 100000000 +
             HDay * 1000000 +
-            (ADate.Hour) * 10000 +
-            (ADate.Minute) * 100 +
-            (ADate.Second) * 1;
+            (פ_תאריך.Hour) * 10000 +
+            (פ_תאריך.Minute) * 100 +
+            (פ_תאריך.Second) * 1;
 
             return HLongDate;
         }
@@ -57,8 +55,6 @@ namespace Nikkud
             {
                 return DateTime.MinValue;
             }
-
-            DateTime LTDate;
 
             long LongD = pDate;
             // Unpacks two decimal digits per field from the right, so every field but the year
@@ -75,9 +71,7 @@ namespace Nikkud
             LongD /= 100;
             int Years = (int)(LongD);
             HebrewCalendar HCalendar = new HebrewCalendar();
-            LTDate = HCalendar.ToDateTime(Years, Months, Days, Hours, Minutes, Seconds, 0);
-
-            return LTDate;
+            return HCalendar.ToDateTime(Years, Months, Days, Hours, Minutes, Seconds, 0);
         }
 
         public DateTime SetDate(string Date)
