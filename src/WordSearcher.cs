@@ -151,21 +151,21 @@ namespace Nikkud {
 		/// candidate that may take a light dagesh is marked; some also get a duplicate without the
 		/// dagesh.
 		/// </summary>
-		private List<Milla> מצא_מופעים(string פ_מילה_נוכחית, bool pLastWordMa, bool pIsLastWordEndsWithOpenHavara, bool פ_אם_תחילית, bool פ_רק_תחילית_אחת, int פ_מספר_תוצאות_מרבי, bool pFullKetivOnly) {
+		private List<Milla> מצא_מופעים(string פ_מילה_נוכחית, bool pLastWordMa, bool pIsLastWordEndsWithOpenHavara, bool פ_נגמר_בגרש, bool פ_רק_תחילית_אחת, int פ_מספר_תוצאות_מרבי, bool pFullKetivOnly) {
 			List<Milla> מילה_תחזור = new List<Milla>();
 			Milla MillaEdit;
 			List<bool> IsPlusDageshKal = new List<bool>();
-			מילה_תחזור = FindwordsByOrder(פ_מילה_נוכחית, פ_אם_תחילית, פ_רק_תחילית_אחת, פ_מספר_תוצאות_מרבי, '0');
+			מילה_תחזור = FindwordsByOrder(פ_מילה_נוכחית, פ_נגמר_בגרש, פ_רק_תחילית_אחת, פ_מספר_תוצאות_מרבי, '0');
 			פ_מספר_תוצאות_מרבי -= מילה_תחזור.Count;
 
 			int o;
-            List<Milla> tmpRetWord = GetKetivHaserWords(פ_מילה_נוכחית, 'י', פ_אם_תחילית, פ_רק_תחילית_אחת, פ_מספר_תוצאות_מרבי, pFullKetivOnly);
+            List<Milla> tmpRetWord = GetKetivHaserWords(פ_מילה_נוכחית, 'י', פ_נגמר_בגרש, פ_רק_תחילית_אחת, פ_מספר_תוצאות_מרבי, pFullKetivOnly);
 			if (tmpRetWord.Count > 0) {
 				פ_מספר_תוצאות_מרבי -= tmpRetWord.Count;
 				מילה_תחזור.AddRange(tmpRetWord);
 			}
 
-			tmpRetWord = GetKetivHaserWords(פ_מילה_נוכחית, 'ו', פ_אם_תחילית, פ_רק_תחילית_אחת, פ_מספר_תוצאות_מרבי, pFullKetivOnly);
+			tmpRetWord = GetKetivHaserWords(פ_מילה_נוכחית, 'ו', פ_נגמר_בגרש, פ_רק_תחילית_אחת, פ_מספר_תוצאות_מרבי, pFullKetivOnly);
 			if (tmpRetWord.Count > 0) {
 				פ_מספר_תוצאות_מרבי -= tmpRetWord.Count;
 				מילה_תחזור.AddRange(tmpRetWord);
@@ -206,8 +206,8 @@ namespace Nikkud {
 		/// When full spelling is asked for, each defective result is rewritten to full spelling and
 		/// NotDotted is rebuilt from it.
 		/// </summary>
-		private List<Milla> GetKetivHaserWords(string pWord, char pDoubleChar, bool pIsTehilit, bool pOneTehilit, int pResultsNum, bool pFullKetiv) {
-			List<Milla> retWord = GetKetivHaserWords(pWord, pDoubleChar, pIsTehilit, pOneTehilit, pResultsNum);
+		private List<Milla> GetKetivHaserWords(string pWord, char pDoubleChar, bool pIsEndsWithGeresh, bool pOneTehilit, int pResultsNum, bool pFullKetiv) {
+			List<Milla> retWord = GetKetivHaserWords(pWord, pDoubleChar, pIsEndsWithGeresh, pOneTehilit, pResultsNum);
 			if (pFullKetiv) {
 				for (int i = 0; i < retWord.Count; i++) {
 					retWord[i].Dotted = retWord[i].Dotted.TurnHaserToMale(pWord);
@@ -217,7 +217,7 @@ namespace Nikkud {
 			return retWord;
 		}
 
-		private List<Milla> GetKetivHaserWords(string pWord, char pDoubleChar, bool pIsTehilit, bool pOneTehilit, int pResultsNum) {
+		private List<Milla> GetKetivHaserWords(string pWord, char pDoubleChar, bool pIsEndsWithGeresh, bool pOneTehilit, int pResultsNum) {
 			int i, Index;
 			List<Milla> ret = new List<Milla>();
 			// Looks for a doubled letter not at the start, e.g. in a six-letter word with יי at 2,
@@ -226,7 +226,7 @@ namespace Nikkud {
 			i = pWord.IndexOf(pDoubleChar.ToString() + pDoubleChar);
 			if (i != -1 && i != 0) {
 				string matan = pWord.Remove(i, 1);
-				ret = FindwordsByOrder(matan, pIsTehilit, pOneTehilit, pResultsNum, '0');
+				ret = FindwordsByOrder(matan, pIsEndsWithGeresh, pOneTehilit, pResultsNum, '0');
 				for (int j = ret.Count - 1; j >= 0; j--) {
 					Index = Dot.IndexInDottedWord(matan, ret[j].Dotted, i);
 					bool Keep;
