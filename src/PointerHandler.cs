@@ -103,7 +103,7 @@ namespace Nikkud
         }
 
         /// <summary>
-        /// button1 only closes the dialog with OK.
+        /// Picks the pointer colour. button1 only closes the dialog with OK.
         /// </summary>
         private void btnColor_Click(object sender, EventArgs e)
         {
